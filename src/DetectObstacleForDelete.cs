@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class DetectObstacleForDelete : MonoBehaviour
+{
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        // Only objects tagged "obstacle" are destroyed; other contacts are ignored.
+        if (collision.gameObject.tag == "obstacle")
+        {
+            Destroy(collision.gameObject);
+        }
+    }
+}

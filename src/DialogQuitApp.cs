@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DialogQuitApp : MonoBehaviour
+{
+    public Button btnOk;
+    public Button btnCancel;
+
+    void Start()
+    {
+        btnOk.onClick.AddListener(() =>
+        {
+            CallQuit();
+            SoundManager.Instance.SoundClickButton();
+        });
+
+        btnCancel.onClick.AddListener(() =>
+        {
+            // Cancel only closes the quit dialog.
+            DialogueManager.Instance.DisplayDialogue("DialogueQuit");
+            SoundManager.Instance.SoundClickButton();
+        });
+    }
+
+    void CallQuit()
+    {
+        // Has no effect in the editor; it only quits in a built player.
+        Application.Quit();
+    }
+}

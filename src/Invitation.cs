@@ -1,0 +1,10 @@
+#if UNITY_IOS
+
+using AOT;
+
+
+public class Invitation
+{
+    public Invitation() { }
+}
+#endif

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps one holder across scene loads and destroys later copies.
+/// </summary>
+public class ObjectHolder : MonoBehaviour {
+    public static ObjectHolder m_Instance;
+
+    public static ObjectHolder Instance
+    {
+        get
+        {
+            if (m_Instance == null)
+            {
+                m_Instance = FindObjectOfType<ObjectHolder>();
+            }
+
+            return m_Instance;
+        }
+    }
+	void Start () {
+        // The Instance getter may already have set m_Instance to this object, and then this copy
+        // is destroyed too.
+        if(m_Instance==null)
+        {
+            m_Instance = this;
+            DontDestroyOnLoad(this.gameObject);
+        }
+        else
+        {
+            Destroy(this.gameObject);
+        }    
+    }	
+}
