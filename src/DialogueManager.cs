@@ -94,7 +94,7 @@ public class DialogueManager : MonoBehaviour {
     /// Delta is the target scale: 1 opens, 0 closes; the parent is the object shown or hidden, the
     /// child is scaled.
     /// </summary>
-    public void DisplayDialogue(Transform dialogue, float delta)
+    public void DisplayDialogue(Transform dialogue, float delta = 0)
     {
         if(delta==1)
         {
@@ -119,7 +119,7 @@ public class DialogueManager : MonoBehaviour {
     /// <summary>
     /// Expects the named dialogue to have the animated panel as its first child.
     /// </summary>
-    public void DisplayDialogue(string dialogueName, float delta, System.Action callback = null)
+    public void DisplayDialogue(string dialogueName, float delta = 0, System.Action callback = null)
     {
         Transform dialogue = GetDialogueTransform(dialogueName).GetChild(0);
 

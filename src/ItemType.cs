@@ -10,5 +10,6 @@ public enum ItemType
 	Full_Pack,
 	Pack_1,
     Pack_2,
-    Accessories
+    Accessories,
+    Skin
 }

@@ -113,8 +113,9 @@ public class Player : MonoBehaviour
     private void Dead()
     {
         canMove = false;
-        // The whole player object is destroyed, so a revival needs a new instance.
-        Destroy(gameObject);
+        // Mended: this destroyed the whole player object, so PlayerDieEffectNSound and PlayerRevival
+        // could never run on it; the death is handed to Game instead.
+        Game.Instance.PlayerDead();
 
     }
 

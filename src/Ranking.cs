@@ -69,8 +69,8 @@ public class Ranking : MonoBehaviour {
 
     public void CreateRankList()
     {
-        // rankList is never filled here, so the count stays 0 and ten new rows are made on each
-        // call.
+        // Mended: each new row is added to rankList, so UpdateRank finds it by rank and the ten
+        // rows are made once.
         if (rankList.Count < 10)
         {
             for (int i = 0; i < 10; i++)
@@ -81,6 +81,7 @@ public class Ranking : MonoBehaviour {
                 RankInfo ri = rankInfoPre.UpdateInfo(i + 1, string.Empty, 0);
                 GameObject rankDetail = Instantiate(rankPre, m_Contents);
                 rankDetail.SendMessage("NewInfo", ri);
+                rankList.Add(rankDetail.GetComponent<RankInfo>());
             }           
         }
     }

@@ -132,7 +132,9 @@ public class WavesManager : MonoBehaviour
                 // the wave bonus.
                 if (m_TotalObstaclesThisWave == m_CurrentData.m_Total)//Is My last obstacles that My wave was contains
                 {
-                    if ((int)(m_Wave) <= 10)
+                    // Mended: `<= 10` moved past the last wave and indexed past the data list; the
+                    // last wave now ends the loop through the else break.
+                    if ((int)(m_Wave) < m_Datalist.Count)
                     {
                         offsetMovement.ChangeEffectMovement();
 

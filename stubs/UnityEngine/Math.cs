@@ -1,0 +1,346 @@
+// Stand-in for the Unity engine (UnityEngine): vectors, rotations, colours and math helpers.
+// Not Unity's code; written for this project.
+using System;
+
+namespace UnityEngine
+{
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static Vector2 zero => new Vector2(0, 0);
+        public static Vector2 one => new Vector2(1, 1);
+        public static Vector2 up => new Vector2(0, 1);
+        public static Vector2 down => new Vector2(0, -1);
+        public static Vector2 left => new Vector2(-1, 0);
+        public static Vector2 right => new Vector2(1, 0);
+
+        public float sqrMagnitude => x * x + y * y;
+        public float magnitude => (float)Math.Sqrt(x * x + y * y);
+
+        public Vector2 normalized
+        {
+            get
+            {
+                float m = magnitude;
+                return m > 1e-5f ? this / m : zero;
+            }
+        }
+
+        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+        }
+
+        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
+        {
+            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+        }
+
+        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+
+        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+
+        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+
+        public override bool Equals(object other) => other is Vector2 v && x == v.x && y == v.y;
+        public override int GetHashCode() => HashCode.Combine(x, y);
+        public override string ToString() => $"({x:F2}, {y:F2})";
+    }
+
+    public struct Vector3
+    {
+        public float x;
+        public float y;
+        public float z;
+
+        public Vector3(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
+        public Vector3(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+            z = 0;
+        }
+
+        public static Vector3 zero => new Vector3(0, 0, 0);
+        public static Vector3 one => new Vector3(1, 1, 1);
+        public static Vector3 up => new Vector3(0, 1, 0);
+        public static Vector3 down => new Vector3(0, -1, 0);
+        public static Vector3 left => new Vector3(-1, 0, 0);
+        public static Vector3 right => new Vector3(1, 0, 0);
+        public static Vector3 forward => new Vector3(0, 0, 1);
+        public static Vector3 back => new Vector3(0, 0, -1);
+
+        public float sqrMagnitude => x * x + y * y + z * z;
+        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+
+        public Vector3 normalized
+        {
+            get
+            {
+                float m = magnitude;
+                return m > 1e-5f ? this / m : zero;
+            }
+        }
+
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            return LerpUnclamped(a, b, Mathf.Clamp01(t));
+        }
+
+        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+        {
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
+
+        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+
+        public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
+        public override int GetHashCode() => HashCode.Combine(x, y, z);
+        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+    }
+
+    /// <summary>
+    /// Rotation; Euler angles in degrees applied Z, then X, then Y, as Unity does.
+    /// </summary>
+    public struct Quaternion
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Quaternion(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            double hx = x * Math.PI / 360, hy = y * Math.PI / 360, hz = z * Math.PI / 360;
+            var qx = new Quaternion((float)Math.Sin(hx), 0, 0, (float)Math.Cos(hx));
+            var qy = new Quaternion(0, (float)Math.Sin(hy), 0, (float)Math.Cos(hy));
+            var qz = new Quaternion(0, 0, (float)Math.Sin(hz), (float)Math.Cos(hz));
+            return qy * qx * qz;
+        }
+
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
+
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                // Rotation matrix entries of R = Ry * Rx * Rz.
+                double m02 = 2 * (x * z + w * y), m12 = 2 * (y * z - w * x), m22 = 1 - 2 * (x * x + y * y);
+                double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
+                double m00 = 1 - 2 * (y * y + z * z), m20 = 2 * (x * z - w * y);
+                double sx = Math.Clamp(-m12, -1, 1);
+                double ax = Math.Asin(sx), ay, az;
+                if (Math.Abs(sx) < 0.9999999)
+                {
+                    ay = Math.Atan2(m02, m22);
+                    az = Math.Atan2(m10, m11);
+                }
+                else
+                {
+                    ay = Math.Atan2(-m20, m00);
+                    az = 0;
+                }
+                return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
+            }
+            set
+            {
+                this = Euler(value);
+            }
+        }
+
+        static float Wrap(double radians)
+        {
+            double d = radians * 180 / Math.PI % 360;
+            if (d < 0)
+            {
+                d += 360;
+            }
+            if (d >= 359.9999)
+            {
+                d = 0;
+            }
+            return (float)d;
+        }
+
+        public static Quaternion Inverse(Quaternion q)
+        {
+            float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
+            if (n <= 0)
+            {
+                return identity;
+            }
+            return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
+        }
+
+        public static Quaternion operator *(Quaternion a, Quaternion b)
+        {
+            return new Quaternion(
+                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        }
+
+        public static Vector3 operator *(Quaternion q, Vector3 v)
+        {
+            // v + 2w(u x v) + 2u x (u x v), with u the vector part.
+            float cx = q.y * v.z - q.z * v.y, cy = q.z * v.x - q.x * v.z, cz = q.x * v.y - q.y * v.x;
+            float dx = q.y * cz - q.z * cy, dy = q.z * cx - q.x * cz, dz = q.x * cy - q.y * cx;
+            return new Vector3(v.x + 2 * (q.w * cx + dx), v.y + 2 * (q.w * cy + dy), v.z + 2 * (q.w * cz + dz));
+        }
+
+        public override string ToString() => $"({x:F5}, {y:F5}, {z:F5}, {w:F5})";
+    }
+
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            a = 1;
+        }
+
+        public static Color white => new Color(1, 1, 1, 1);
+        public static Color black => new Color(0, 0, 0, 1);
+        public static Color red => new Color(1, 0, 0, 1);
+        public static Color green => new Color(0, 1, 0, 1);
+        public static Color blue => new Color(0, 0, 1, 1);
+        public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
+        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
+        public static Color clear => new Color(0, 0, 0, 0);
+
+        public static Color Lerp(Color x, Color y, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+        }
+
+        public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
+        public static bool operator !=(Color x, Color y) => !(x == y);
+
+        public override bool Equals(object other) => other is Color c && this == c;
+        public override int GetHashCode() => HashCode.Combine(r, g, b, a);
+        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+    }
+
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public Vector2 position => new Vector2(x, y);
+        public Vector2 size => new Vector2(width, height);
+        public Vector2 center => new Vector2(x + width / 2, y + height / 2);
+        public float xMin => x;
+        public float yMin => y;
+        public float xMax => x + width;
+        public float yMax => y + height;
+
+        public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
+    }
+
+    public static class Mathf
+    {
+        public const float PI = (float)Math.PI;
+        public const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 180f / PI;
+        public const float Infinity = float.PositiveInfinity;
+        public const float Epsilon = float.Epsilon;
+
+        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static float Clamp01(float value) => Clamp(value, 0f, 1f);
+        public static float Max(float a, float b) => a > b ? a : b;
+        public static int Max(int a, int b) => a > b ? a : b;
+        public static float Min(float a, float b) => a < b ? a : b;
+        public static int Min(int a, int b) => a < b ? a : b;
+        public static float Abs(float f) => Math.Abs(f);
+        public static int Abs(int i) => Math.Abs(i);
+        public static float Sign(float f) => f >= 0 ? 1f : -1f;
+        public static float Sqrt(float f) => (float)Math.Sqrt(f);
+        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+        public static float Sin(float f) => (float)Math.Sin(f);
+        public static float Cos(float f) => (float)Math.Cos(f);
+        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+        public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
+        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+        public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
+        public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
+        public static bool Approximately(float a, float b)
+        {
+            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
+        }
+    }
+}

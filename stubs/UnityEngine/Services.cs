@@ -1,0 +1,319 @@
+// Stand-in for the Unity engine (UnityEngine): Time, Random, Input, Screen, Application, Debug,
+// PlayerPrefs and JsonUtility. Not Unity's code; written for this project.
+#pragma warning disable SYSLIB0050 // [Serializable] and [NonSerialized] are what Unity serializes by
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Simulated time: every frame is a fixed step of 0.02 s (scaled by timeScale).
+    /// </summary>
+    public static class Time
+    {
+        public static float time => (float)EngineHost.s_Time;
+        public static float deltaTime => fixedDeltaTime * timeScale;
+        public static float fixedDeltaTime => 0.02f;
+        public static float unscaledDeltaTime => 0.02f;
+        public static float unscaledTime => (float)EngineHost.s_UnscaledTime;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; internal set; }
+    }
+
+    public static class Random
+    {
+        static System.Random s_Random = new System.Random(EngineHost.RandomSeed);
+
+        public static void InitState(int seed)
+        {
+            s_Random = new System.Random(seed);
+        }
+
+        public static float value => (float)s_Random.NextDouble();
+
+        // max is exclusive; min is returned when max <= min.
+        public static int Range(int min, int max) => max <= min ? min : s_Random.Next(min, max);
+
+        public static float Range(float min, float max) => min + (max - min) * (float)s_Random.NextDouble();
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        LeftShift = 304,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    /// <summary>
+    /// Keys and one touch, set by EngineHost.PressKey and EngineHost.Drag for the frames they run;
+    /// the mouse mirrors the touch.
+    /// </summary>
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+        internal static bool s_HasTouch;
+        internal static Touch s_Touch;
+        internal static Vector3 s_MousePosition;
+
+        public static bool GetKey(KeyCode key) => s_Held.Contains(key);
+
+        public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
+
+        public static int touchCount => s_HasTouch ? 1 : 0;
+
+        public static Touch GetTouch(int index)
+        {
+            if (!s_HasTouch || index != 0)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            return s_Touch;
+        }
+
+        public static Vector3 mousePosition => s_MousePosition;
+
+        public static bool GetMouseButton(int button) => button == 0 && s_HasTouch && s_Touch.phase != TouchPhase.Ended && s_Touch.phase != TouchPhase.Canceled;
+
+        public static bool GetMouseButtonDown(int button) => button == 0 && s_HasTouch && s_Touch.phase == TouchPhase.Began;
+
+        public static bool GetMouseButtonUp(int button) => button == 0 && s_HasTouch && s_Touch.phase == TouchPhase.Ended;
+
+        internal static void Clear()
+        {
+            s_Held.Clear();
+            s_Down.Clear();
+            s_HasTouch = false;
+            s_Touch = default;
+            s_MousePosition = Vector3.zero;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; internal set; } = 720;
+        public static int height { get; internal set; } = 1280;
+    }
+
+    public static class Application
+    {
+        public static string version => "1.0.0";
+
+        public static void Quit()
+        {
+            EngineHost.QuitRequested = true;
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            string text = message?.ToString() ?? "Null";
+            EngineHost.Log.Add(text);
+            Console.Out.WriteLine(text);
+        }
+
+        public static void LogWarning(object message)
+        {
+            string text = message?.ToString() ?? "Null";
+            EngineHost.Log.Add(text);
+            Console.Out.WriteLine(text);
+        }
+
+        public static void LogError(object message)
+        {
+            string text = message?.ToString() ?? "Null";
+            EngineHost.Log.Add(text);
+            EngineHost.Errors.Add(text);
+            Console.Error.WriteLine(text);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            string text = exception.ToString();
+            EngineHost.Log.Add(text);
+            EngineHost.Errors.Add(text);
+            Console.Error.WriteLine(text);
+        }
+    }
+
+    /// <summary>
+    /// Kept in "playerprefs.json" in EngineHost.DataFolder, written on every change.
+    /// </summary>
+    public static class PlayerPrefs
+    {
+        sealed class Store
+        {
+            public Dictionary<string, string> strings = new Dictionary<string, string>();
+            public Dictionary<string, int> ints = new Dictionary<string, int>();
+            public Dictionary<string, float> floats = new Dictionary<string, float>();
+        }
+
+        static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+        static Store s_Store = new Store();
+
+        static string FilePath => EngineHost.DataFolder == null ? null : Path.Combine(EngineHost.DataFolder, "playerprefs.json");
+
+        internal static void Load()
+        {
+            string path = FilePath;
+            s_Store = path != null && File.Exists(path)
+                ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path), s_Options) ?? new Store()
+                : new Store();
+        }
+
+        static void Write()
+        {
+            string path = FilePath;
+            if (path != null)
+            {
+                File.WriteAllText(path, JsonSerializer.Serialize(s_Store, s_Options));
+            }
+        }
+
+        static void Remove(string key)
+        {
+            s_Store.strings.Remove(key);
+            s_Store.ints.Remove(key);
+            s_Store.floats.Remove(key);
+        }
+
+        public static bool HasKey(string key) => s_Store.strings.ContainsKey(key) || s_Store.ints.ContainsKey(key) || s_Store.floats.ContainsKey(key);
+
+        public static string GetString(string key, string defaultValue = "") => s_Store.strings.TryGetValue(key, out string v) ? v : defaultValue;
+
+        public static int GetInt(string key, int defaultValue = 0) => s_Store.ints.TryGetValue(key, out int v) ? v : defaultValue;
+
+        public static float GetFloat(string key, float defaultValue = 0f) => s_Store.floats.TryGetValue(key, out float v) ? v : defaultValue;
+
+        public static void SetString(string key, string value)
+        {
+            Remove(key);
+            s_Store.strings[key] = value;
+            Write();
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Remove(key);
+            s_Store.ints[key] = value;
+            Write();
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Remove(key);
+            s_Store.floats[key] = value;
+            Write();
+        }
+
+        public static void DeleteKey(string key)
+        {
+            Remove(key);
+            Write();
+        }
+
+        public static void DeleteAll()
+        {
+            s_Store = new Store();
+            Write();
+        }
+
+        public static void Save()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Hands on to System.Text.Json: public fields only (no properties), enums as numbers; classes
+    /// without a parameterless constructor are created uninitialised.
+    /// </summary>
+    public static class JsonUtility
+    {
+        static readonly JsonSerializerOptions s_Options = Options(false);
+        static readonly JsonSerializerOptions s_Pretty = Options(true);
+
+        static JsonSerializerOptions Options(bool indented)
+        {
+            var resolver = new DefaultJsonTypeInfoResolver();
+            resolver.Modifiers.Add(FieldsOnly);
+            return new JsonSerializerOptions { IncludeFields = true, WriteIndented = indented, TypeInfoResolver = resolver };
+        }
+
+        static void FieldsOnly(JsonTypeInfo info)
+        {
+            if (info.Kind != JsonTypeInfoKind.Object)
+            {
+                return;
+            }
+            for (int i = info.Properties.Count - 1; i >= 0; i--)
+            {
+                object member = info.Properties[i].AttributeProvider;
+                if (member is PropertyInfo || (member is FieldInfo f && (f.Attributes & FieldAttributes.NotSerialized) != 0))
+                {
+                    info.Properties.RemoveAt(i);
+                }
+            }
+            Type type = info.Type;
+            if (info.CreateObject == null && !type.IsAbstract && !type.IsInterface
+                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) == null)
+            {
+                info.CreateObject = () => RuntimeHelpers.GetUninitializedObject(type);
+            }
+        }
+
+        public static string ToJson(object obj) => ToJson(obj, false);
+
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            if (obj == null)
+            {
+                return "";
+            }
+            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Options);
+        }
+
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+
+        public static object FromJson(string json, Type type)
+        {
+            if (string.IsNullOrEmpty(json))
+            {
+                return null;
+            }
+            return JsonSerializer.Deserialize(json, type, s_Options);
+        }
+    }
+}
