@@ -80,7 +80,7 @@ public static class Controls
         if (game != null)
         {
             text.AppendLine("run: player x " + game.m_Player.transform.position.x.ToString("0.0")
-                + ", obstacles " + Active<Obstacle>().Count() + ", fish " + Active<Foods>().Count()
+                + ", gold " + GamePlay.Instance.gold + ", obstacles " + Active<Obstacle>().Count() + ", fish " + Active<Foods>().Count()
                 + (game.isDead ? ", dead" : game.GetSpeed() == 0 ? ", stopped" : ""));
         }
         return text.ToString().TrimEnd();

@@ -338,11 +338,11 @@ public static class SceneBuilder
                 x.m_Datalist.Add(data);
             }
         });
-        // Obstacles come down the middle and fish on the right, so a drag decides between them.
+        // Obstacles come down on the left and fish on the right, so a drag decides between them.
         Scene<ObstaclesManager>("ObstaclesManager", x =>
         {
             x.m_Obstacles = new List<Obstacle>();
-            x.transform.position = new Vector3(0, 12, 0);
+            x.transform.position = new Vector3(-2, 12, 0);
         });
         var fish = Prefab("Fish", true);
         fish.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -456,7 +456,7 @@ public static class SceneBuilder
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
                 continue;
             var value = f.GetValue(target);
-            if (f.FieldType.Assembly == typeof(MainMenu).Assembly && f.FieldType.IsSerializable && !f.FieldType.IsEnum)
+            if (f.FieldType.Assembly == typeof(MainMenu).Assembly && f.FieldType.GetCustomAttribute<SerializableAttribute>() != null)
             {
                 if (value != null)
                     Fill(value, owner);
