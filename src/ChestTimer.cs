@@ -93,6 +93,9 @@ public class ChestTimer : MonoBehaviour
         if (!IsChestReady()) /* Have not open yet */
         {
             flag = false;
+            // Mended: OnEnable's first countdown ran before lastChestOpen was read, so the time and the
+            // open-now price stayed wrong until the next timer tick.
+            UpdateRemaining();
             return;
         }
         else

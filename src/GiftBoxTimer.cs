@@ -123,7 +123,7 @@ public class GiftBoxTimer : MonoBehaviour {
 
             string r = "";
             r += ((int)secRemaining / 60).ToString() + "m ";
-            r += (secRemaining % 60).ToString("00") + "s";
+            r += ((int)secRemaining % 60).ToString("00") + "s";
 
             strRemain = r;
         }

@@ -20,6 +20,8 @@ public abstract class World : IDisposable
     protected void Launch()
     {
         SceneBuilder.Launch(Data);
+        // UIsManager.Instance is read only once its Start has run, as in the game.
+        EngineHost.Run(1f);
         Assert.True(EngineHost.RunUntil(() => Screen == Screens.main, 10f));
         EngineHost.Run(1.5f);
     }
