@@ -353,16 +353,19 @@ public class UserProfile
 
     }
 
+    /// <summary>
+    /// A run's points can pass a milestone without landing on it, so each counts once reached.
+    /// </summary>
     void CheckHighestPoint()
     {
-        if (highestPoint == 500)
+        if (highestPoint >= 500)
         {
             if (missions.Find(x => x.id == "ACHIEVEMENT_ID_HIGHEST_POINT_500") == null)
             {
                 KG_GS.Instance.CompleteAchievement("ACHIEVEMENT_ID_HIGHEST_POINT_500");
             }
         }
-        if (highestPoint == 1000)
+        if (highestPoint >= 1000)
         {
             if (missions.Find(x => x.id == "ACHIEVEMENT_ID_HIGHEST_POINT_1000") == null)
             {
