@@ -89,7 +89,9 @@ public static class Controls
     static string Texts(GameObject root)
     {
         var texts = root.GetComponentsInChildren<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.name + "=" + t.text);
-        var buttons = root.GetComponentsInChildren<Button>().Where(b => b.IsInteractable()).Select(b => b.name);
+        // Nested buttons show as parent/name, the form tap takes for them.
+        var buttons = root.GetComponentsInChildren<Button>().Where(b => b.IsInteractable())
+            .Select(b => b.transform.parent == root.transform ? b.name : b.transform.parent.name + "/" + b.name);
         return string.Join(", ", texts) + " | buttons: " + string.Join(" ", buttons);
     }
 }
