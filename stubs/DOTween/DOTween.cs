@@ -14,26 +14,14 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
         OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
-        InBack,
-        OutBack,
         InOutBack
     }
 
     public enum LoopType
     {
         Restart,
-        Yoyo,
         Incremental
     }
 
@@ -41,7 +29,6 @@ namespace DG.Tweening
     {
         Fast,
         FastBeyond360,
-        WorldAxisAdd,
         LocalAxisAdd
     }
 
@@ -51,12 +38,6 @@ namespace DG.Tweening
         {
             return TweenRunner.Add(new ValueTweener<int>(null, () => getter(), x => setter(x), endValue, duration,
                 (a, b, p) => (int)Math.Round(a + (b - a) * (double)p, MidpointRounding.AwayFromZero)));
-        }
-
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return TweenRunner.Add(new ValueTweener<float>(null, () => getter(), x => setter(x), endValue, duration,
-                (a, b, p) => a + (b - a) * p));
         }
 
         /// <summary>
@@ -118,14 +99,13 @@ namespace DG.Tweening
             elapsed += deltaTime;
             while (active)
             {
-                bool backwards = loopType == LoopType.Yoyo && completedLoops % 2 == 1;
                 if (duration > 0f && elapsed < duration - Epsilon)
                 {
                     float t = elapsed / duration;
-                    Apply(Evaluate(ease, backwards ? 1f - t : t));
+                    Apply(Evaluate(ease, t));
                     return;
                 }
-                Apply(backwards ? 0f : 1f);
+                Apply(1f);
                 completedLoops++;
                 if (duration <= 0f || (loops >= 0 && completedLoops >= loops))
                 {
@@ -188,42 +168,8 @@ namespace DG.Tweening
             const float s2 = s * 1.525f;
             switch (ease)
             {
-                case Ease.InSine:
-                    return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine:
-                    return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine:
-                    return -0.5f * ((float)Math.Cos(Math.PI * t) - 1f);
-                case Ease.InQuad:
-                    return t * t;
                 case Ease.OutQuad:
-                case Ease.Unset:
                     return t * (2f - t);
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                case Ease.InCubic:
-                    return t * t * t;
-                case Ease.OutCubic:
-                    {
-                        float u = t - 1f;
-                        return u * u * u + 1f;
-                    }
-                case Ease.InOutCubic:
-                    {
-                        if (t < 0.5f)
-                        {
-                            return 4f * t * t * t;
-                        }
-                        float u = 2f * t - 2f;
-                        return 0.5f * u * u * u + 1f;
-                    }
-                case Ease.InBack:
-                    return t * t * ((s + 1f) * t - s);
-                case Ease.OutBack:
-                    {
-                        float u = t - 1f;
-                        return u * u * ((s + 1f) * u + s) + 1f;
-                    }
                 case Ease.InOutBack:
                     {
                         float u = t * 2f;

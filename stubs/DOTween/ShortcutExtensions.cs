@@ -52,7 +52,7 @@ namespace DG.Tweening
 
         /// <summary>
         /// Tweens Euler angles. Fast: the shortest way to the target; FastBeyond360: straight to the
-        /// target's angles; WorldAxisAdd / LocalAxisAdd: adds the angles to the world / local ones.
+        /// target's angles; LocalAxisAdd: adds the angles to the local ones.
         /// </summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration,
             RotateMode mode = RotateMode.Fast)
@@ -61,9 +61,6 @@ namespace DG.Tweening
             {
                 case RotateMode.LocalAxisAdd:
                     return Add(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue,
-                        duration, Lerp, s => s + endValue);
-                case RotateMode.WorldAxisAdd:
-                    return Add(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue,
                         duration, Lerp, s => s + endValue);
                 case RotateMode.FastBeyond360:
                     return Add(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue,

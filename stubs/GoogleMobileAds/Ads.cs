@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin (ad service): ads load at once; a banner shows and hides; an interstitial
-// shows and closes; a rewarded video shows, reports its reward and closes. Each counts what it showed, so a test can
-// see it. Not Google's code; written for this project.
+// shows and closes; a rewarded video shows, reports its reward and closes. Interstitials and videos count what they
+// showed, so a test can see it. Not Google's code; written for this project.
 using System;
 using UnityEngine;
 
@@ -19,7 +19,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message;
     }
 
     public class CustomNativeEventArgs : EventArgs
@@ -28,25 +27,13 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     /// <summary>
-    /// A loaded banner shows at its position until hidden.
+    /// A loaded banner shows at its position until hidden; nothing is drawn here, so both are no-ops.
     /// </summary>
     public class BannerView
     {
-        /// <summary>The stand-in's own: how many times a banner was shown since the world was reset.</summary>
-        public static int ShownCount;
-
-        static BannerView()
-        {
-            EngineHost.OnReset += () => ShownCount = 0;
-        }
-
-        bool showing;
-
         /// <summary>
         /// position is the game's own GoogleMobileAds.Api.AdPosition (defined in the game's code).
         /// </summary>
@@ -56,26 +43,10 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Show();
-        }
-
-        public void Show()
-        {
-            if (!showing)
-            {
-                showing = true;
-                ShownCount++;
-            }
         }
 
         public void Hide()
         {
-            showing = false;
-        }
-
-        public void Destroy()
-        {
-            showing = false;
         }
     }
 
@@ -122,11 +93,6 @@ namespace GoogleMobileAds.Api
             {
                 OnAdClosed(this, EventArgs.Empty);
             }
-        }
-
-        public void Destroy()
-        {
-            loaded = false;
         }
     }
 
@@ -191,7 +157,7 @@ namespace GoogleMobileAds.Api
             ShownCount++;
             if (OnAdRewarded != null)
             {
-                OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdRewarded(this, new Reward());
             }
             if (OnAdClosed != null)
             {

@@ -148,7 +148,7 @@ namespace GooglePlayGames
                 entries.Sort((a, b) => b.value.CompareTo(a.value));
                 for (int i = 0; i < entries.Count; i++)
                 {
-                    list.Add(new PlayGamesScore(leaderboardID, entries[i].value, i + 1, entries[i].userID, entries[i].userName));
+                    list.Add(new PlayGamesScore(entries[i].value, i + 1, entries[i].userName));
                 }
             }
             if (callback != null)
@@ -220,19 +220,15 @@ namespace GooglePlayGames
 
     public class PlayGamesScore : IScore
     {
-        public PlayGamesScore(string leaderboardID, long value, int rank, string userID, string userName)
+        public PlayGamesScore(long value, int rank, string userName)
         {
-            this.leaderboardID = leaderboardID;
             this.value = value;
             this.rank = rank;
-            this.userID = userID;
             this.userName = userName;
         }
 
-        public string leaderboardID { get; private set; }
         public long value { get; private set; }
         public int rank { get; private set; }
-        public string userID { get; private set; }
         public string userName { get; private set; }
     }
 

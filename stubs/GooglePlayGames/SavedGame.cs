@@ -20,7 +20,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public interface ISavedGameMetadata
     {
-        bool IsOpen { get; }
         string Filename { get; }
         string Description { get; }
     }
@@ -64,14 +63,12 @@ namespace GooglePlayGames
 {
     public class PlayGamesSavedGameMetadata : ISavedGameMetadata
     {
-        public PlayGamesSavedGameMetadata(string filename, string description, bool isOpen)
+        public PlayGamesSavedGameMetadata(string filename, string description)
         {
             Filename = filename;
             Description = description;
-            IsOpen = isOpen;
         }
 
-        public bool IsOpen { get; private set; }
         public string Filename { get; private set; }
         public string Description { get; private set; }
     }
@@ -109,7 +106,7 @@ namespace GooglePlayGames
                 data.savedGames[filename] = entry;
                 data.Save();
             }
-            callback(SavedGameRequestStatus.Success, new PlayGamesSavedGameMetadata(filename, entry.description, true));
+            callback(SavedGameRequestStatus.Success, new PlayGamesSavedGameMetadata(filename, entry.description));
         }
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
@@ -150,7 +147,7 @@ namespace GooglePlayGames
             entry.data = (byte[])updatedBinaryData.Clone();
             data.savedGames[metadata.Filename] = entry;
             data.Save();
-            callback(SavedGameRequestStatus.Success, new PlayGamesSavedGameMetadata(metadata.Filename, entry.description, false));
+            callback(SavedGameRequestStatus.Success, new PlayGamesSavedGameMetadata(metadata.Filename, entry.description));
         }
     }
 }

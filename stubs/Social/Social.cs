@@ -76,7 +76,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string userName { get; }
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile
@@ -89,15 +88,12 @@ namespace UnityEngine.SocialPlatforms
     {
         string id { get; }
         bool completed { get; }
-        double percentCompleted { get; }
     }
 
     public interface IScore
     {
-        string leaderboardID { get; }
         long value { get; }
         int rank { get; }
-        string userID { get; }
         /// <summary>
         /// The stand-in's own: the name of the score's player, so a leaderboard row can show it.
         /// </summary>
@@ -120,11 +116,6 @@ namespace UnityEngine.SocialPlatforms
         }
 
         public string userName
-        {
-            get { return string.Empty; }
-        }
-
-        public string id
         {
             get { return string.Empty; }
         }

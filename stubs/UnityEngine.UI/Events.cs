@@ -38,22 +38,12 @@ namespace UnityEngine.Events
             }
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            Calls.Remove(call);
-        }
-
         /// <summary>
-        /// The listeners as they are now, so listeners added or removed during Invoke apply next time.
+        /// The listeners as they are now, so listeners added during Invoke apply next time.
         /// </summary>
         protected Delegate[] Snapshot()
         {
             return Calls.ToArray();
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
         }
     }
 
@@ -63,11 +53,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke()
@@ -92,11 +77,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)

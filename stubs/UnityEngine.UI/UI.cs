@@ -193,16 +193,10 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
-
-            public OptionData()
-            {
-            }
 
             public OptionData(string text, Sprite image)
             {
                 this.text = text;
-                this.image = image;
             }
         }
 

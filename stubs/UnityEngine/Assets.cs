@@ -10,7 +10,6 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public static Camera main
@@ -47,12 +46,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool playOnAwake;
-        public bool mute;
-        bool m_Playing;
-
-        public bool isPlaying => m_Playing;
 
         public void Play()
         {
@@ -60,18 +53,14 @@ namespace UnityEngine
             {
                 return;
             }
-            m_Playing = true;
             EngineHost.Played.Add(clip.name);
         }
 
         public void Stop()
         {
-            m_Playing = false;
         }
 
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        public void PlayOneShot(AudioClip clip)
         {
             if (clip == null)
             {
@@ -94,45 +83,29 @@ namespace UnityEngine
     public class Material : Object
     {
         public Vector2 mainTextureOffset;
-        public Color color = Color.white;
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public Material material;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
     {
-        bool m_Playing;
-
-        public bool isPlaying => m_Playing;
-
         public void Play()
         {
-            m_Playing = true;
-        }
-
-        public void Stop()
-        {
-            m_Playing = false;
         }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-        public static ScriptableObject CreateInstance(Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            var so = (T)Activator.CreateInstance(typeof(T), true);
             so.m_Name = "";
             return so;
         }
@@ -144,42 +117,18 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
         }
     }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         const double Step = 0.02;
 
         internal static double s_Time;
-        internal static double s_UnscaledTime;
         static readonly Dictionary<int, Action> s_Scenes = new Dictionary<int, Action>();
         static int s_PendingScene = -1;
         static GameObject s_PrefabHolder;
@@ -21,7 +20,6 @@ namespace UnityEngine
         public static string DataFolder { get; private set; }
         public static bool QuitRequested { get; internal set; }
         public static List<string> Errors { get; } = new List<string>();
-        public static List<string> Log { get; } = new List<string>();   // every Debug message
         public static List<string> Played { get; } = new List<string>(); // names of the clips played
 
         public static event Action OnReset;
@@ -57,12 +55,10 @@ namespace UnityEngine
             s_PrefabHolder = null;
             s_PendingScene = -1;
             s_Time = 0;
-            s_UnscaledTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             Input.Clear();
             Errors.Clear();
-            Log.Clear();
             Played.Clear();
             QuitRequested = false;
             Random.InitState(RandomSeed);
@@ -129,7 +125,6 @@ namespace UnityEngine
         public static void Frame()
         {
             s_Time += Step * Time.timeScale;
-            s_UnscaledTime += Step;
             Time.frameCount++;
 
             RunStarts();
@@ -230,15 +225,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame with the key held (GetKey and GetKeyDown true).
+        /// Runs one frame with the key held (GetKey true).
         /// </summary>
         public static void PressKey(KeyCode key)
         {
             Input.s_Held.Add(key);
-            Input.s_Down.Add(key);
             Frame();
             Input.s_Held.Remove(key);
-            Input.s_Down.Remove(key);
         }
 
         /// <summary>
@@ -250,24 +243,24 @@ namespace UnityEngine
             frames = Math.Max(frames, 1);
             var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
             Vector2 last = centre;
-            SetTouch(TouchPhase.Began, centre, Vector2.zero);
+            SetTouch(TouchPhase.Began, centre);
             Frame();
             for (int i = 1; i <= frames; i++)
             {
                 Vector2 p = centre + new Vector2(dx * i / frames, 0);
-                SetTouch(TouchPhase.Moved, p, p - last);
+                SetTouch(TouchPhase.Moved, p);
                 last = p;
                 Frame();
             }
-            SetTouch(TouchPhase.Ended, last, Vector2.zero);
+            SetTouch(TouchPhase.Ended, last);
             Frame();
             Input.s_HasTouch = false;
         }
 
-        static void SetTouch(TouchPhase phase, Vector2 position, Vector2 delta)
+        static void SetTouch(TouchPhase phase, Vector2 position)
         {
             Input.s_HasTouch = true;
-            Input.s_Touch = new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta };
+            Input.s_Touch = new Touch { phase = phase, position = position };
             Input.s_MousePosition = position;
         }
 

@@ -20,20 +20,8 @@ namespace UnityEngine
         [NonSerialized] internal int m_Scene;   // for roots: World.ActiveScene, PersistentScene or PrefabScene
         [NonSerialized] readonly RectTransform m_Transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool addToScene)
@@ -56,8 +44,6 @@ namespace UnityEngine
             get { return m_Tag; }
             set { m_Tag = value; }
         }
-
-        public bool CompareTag(string tag) => m_Tag == tag;
 
         public bool activeSelf => m_ActiveSelf;
 
@@ -123,37 +109,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (c is T t && !c.m_Destroyed)
-                {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -187,18 +142,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) => World.SendMessage(this, methodName, null, false, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options) => World.SendMessage(this, methodName, value, true, options);
-
-        public static GameObject Find(string name)
-        {
-            foreach (Component c in World.Components)
-            {
-                if (c is Transform && !c.m_Destroyed && c.m_GameObject.m_Name == name && c.m_GameObject.activeInHierarchy)
-                {
-                    return c.m_GameObject;
-                }
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -215,31 +158,9 @@ namespace UnityEngine
             set { m_GameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
-
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

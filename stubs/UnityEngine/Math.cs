@@ -18,41 +18,11 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
         public static Vector2 up => new Vector2(0, 1);
-        public static Vector2 down => new Vector2(0, -1);
-        public static Vector2 left => new Vector2(-1, 0);
-        public static Vector2 right => new Vector2(1, 0);
 
         public float sqrMagnitude => x * x + y * y;
-        public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-        public Vector2 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this / m : zero;
-            }
-        }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-        {
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
@@ -77,54 +47,26 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0;
-        }
-
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
-        public static Vector3 left => new Vector3(-1, 0, 0);
-        public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 back => new Vector3(0, 0, -1);
 
         public float sqrMagnitude => x * x + y * y + z * z;
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-        public Vector3 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this / m : zero;
-            }
-        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
+            t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
@@ -153,16 +95,14 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        public static Quaternion Euler(float x, float y, float z)
+        public static Quaternion Euler(Vector3 euler)
         {
-            double hx = x * Math.PI / 360, hy = y * Math.PI / 360, hz = z * Math.PI / 360;
+            double hx = euler.x * Math.PI / 360, hy = euler.y * Math.PI / 360, hz = euler.z * Math.PI / 360;
             var qx = new Quaternion((float)Math.Sin(hx), 0, 0, (float)Math.Cos(hx));
             var qy = new Quaternion(0, (float)Math.Sin(hy), 0, (float)Math.Cos(hy));
             var qz = new Quaternion(0, 0, (float)Math.Sin(hz), (float)Math.Cos(hz));
             return qy * qx * qz;
         }
-
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         public Vector3 eulerAngles
         {
@@ -185,10 +125,6 @@ namespace UnityEngine
                     az = 0;
                 }
                 return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
-            }
-            set
-            {
-                this = Euler(value);
             }
         }
 
@@ -251,33 +187,10 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1;
-        }
-
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
         public static Color red => new Color(1, 0, 0, 1);
-        public static Color green => new Color(0, 1, 0, 1);
-        public static Color blue => new Color(0, 0, 1, 1);
-        public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
-        public static Color Lerp(Color x, Color y, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-        }
-
-        public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-        public static bool operator !=(Color x, Color y) => !(x == y);
-
-        public override bool Equals(object other) => other is Color c && this == c;
+        public override bool Equals(object other) => other is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
@@ -297,50 +210,14 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Vector2 position => new Vector2(x, y);
         public Vector2 size => new Vector2(width, height);
         public Vector2 center => new Vector2(x + width / 2, y + height / 2);
-        public float xMin => x;
-        public float yMin => y;
-        public float xMax => x + width;
-        public float yMax => y + height;
-
-        public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
     }
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float Epsilon = float.Epsilon;
-
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
-        public static float Sign(float f) => f >= 0 ? 1f : -1f;
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-        public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-        public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
     }
 }

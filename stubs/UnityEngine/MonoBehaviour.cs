@@ -17,25 +17,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in m_Coroutines.ToArray())
-            {
-                if (co.m_Routine == routine)
-                {
-                    Coroutines.Finish(co);
-                }
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this)
-            {
-                Coroutines.Finish(routine);
-            }
-        }
-
         public void StopAllCoroutines() => Coroutines.StopAll(this);
     }
 
@@ -85,7 +66,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_WaitFrame;
@@ -195,7 +175,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Routine = routine };
+            var co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             owner.m_Coroutines.Add(co);
             s_All.Add(co);

@@ -25,8 +25,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID() => m_Id;
-
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
@@ -88,21 +86,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var found = new List<T>();
-            foreach (Component c in World.Components)
-            {
-                if (c is T t && !c.m_Destroyed && c.m_GameObject.activeInHierarchy)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
-        }
-
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, default, default);
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Clone(original, null, false, default, default);
@@ -116,11 +99,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, true, position, rotation);
         }
     }
 

@@ -81,10 +81,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 
     /// <summary>
@@ -221,10 +217,7 @@ namespace UnityEngine
             {
                 argument = new Collision2D
                 {
-                    gameObject = other.m_GameObject,
-                    collider = other,
-                    otherCollider = self,
-                    rigidbody = other.attachedRigidbody
+                    gameObject = other.m_GameObject
                 };
             }
             Deliver(self.m_GameObject, argument, trigger);

@@ -16,11 +16,7 @@ namespace UnityEngine
     /// </summary>
     public static class Time
     {
-        public static float time => (float)EngineHost.s_Time;
-        public static float deltaTime => fixedDeltaTime * timeScale;
-        public static float fixedDeltaTime => 0.02f;
-        public static float unscaledDeltaTime => 0.02f;
-        public static float unscaledTime => (float)EngineHost.s_UnscaledTime;
+        public static float deltaTime => 0.02f * timeScale;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
@@ -34,8 +30,6 @@ namespace UnityEngine
             s_Random = new System.Random(seed);
         }
 
-        public static float value => (float)s_Random.NextDouble();
-
         // max is exclusive; min is returned when max <= min.
         public static int Range(int min, int max) => max <= min ? min : s_Random.Next(min, max);
 
@@ -46,16 +40,12 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -82,14 +72,11 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
         internal static bool s_HasTouch;
         internal static Touch s_Touch;
         internal static Vector3 s_MousePosition;
 
         public static bool GetKey(KeyCode key) => s_Held.Contains(key);
-
-        public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 
         public static int touchCount => s_HasTouch ? 1 : 0;
 
@@ -104,7 +91,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition => s_MousePosition;
 
-        public static bool GetMouseButton(int button) => button == 0 && s_HasTouch && s_Touch.phase != TouchPhase.Ended && s_Touch.phase != TouchPhase.Canceled;
+        public static bool GetMouseButton(int button) => button == 0 && s_HasTouch && s_Touch.phase != TouchPhase.Ended;
 
         public static bool GetMouseButtonDown(int button) => button == 0 && s_HasTouch && s_Touch.phase == TouchPhase.Began;
 
@@ -113,7 +100,6 @@ namespace UnityEngine
         internal static void Clear()
         {
             s_Held.Clear();
-            s_Down.Clear();
             s_HasTouch = false;
             s_Touch = default;
             s_MousePosition = Vector3.zero;
@@ -141,21 +127,18 @@ namespace UnityEngine
         public static void Log(object message)
         {
             string text = message?.ToString() ?? "Null";
-            EngineHost.Log.Add(text);
             Console.Out.WriteLine(text);
         }
 
         public static void LogWarning(object message)
         {
             string text = message?.ToString() ?? "Null";
-            EngineHost.Log.Add(text);
             Console.Out.WriteLine(text);
         }
 
         public static void LogError(object message)
         {
             string text = message?.ToString() ?? "Null";
-            EngineHost.Log.Add(text);
             EngineHost.Errors.Add(text);
             Console.Error.WriteLine(text);
         }
@@ -163,7 +146,6 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             string text = exception.ToString();
-            EngineHost.Log.Add(text);
             EngineHost.Errors.Add(text);
             Console.Error.WriteLine(text);
         }
@@ -177,8 +159,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, string> strings = new Dictionary<string, string>();
-            public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
         }
 
         static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
@@ -203,56 +183,14 @@ namespace UnityEngine
             }
         }
 
-        static void Remove(string key)
-        {
-            s_Store.strings.Remove(key);
-            s_Store.ints.Remove(key);
-            s_Store.floats.Remove(key);
-        }
-
-        public static bool HasKey(string key) => s_Store.strings.ContainsKey(key) || s_Store.ints.ContainsKey(key) || s_Store.floats.ContainsKey(key);
+        public static bool HasKey(string key) => s_Store.strings.ContainsKey(key);
 
         public static string GetString(string key, string defaultValue = "") => s_Store.strings.TryGetValue(key, out string v) ? v : defaultValue;
 
-        public static int GetInt(string key, int defaultValue = 0) => s_Store.ints.TryGetValue(key, out int v) ? v : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0f) => s_Store.floats.TryGetValue(key, out float v) ? v : defaultValue;
-
         public static void SetString(string key, string value)
         {
-            Remove(key);
             s_Store.strings[key] = value;
             Write();
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Remove(key);
-            s_Store.ints[key] = value;
-            Write();
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            s_Store.floats[key] = value;
-            Write();
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Write();
-        }
-
-        public static void DeleteAll()
-        {
-            s_Store = new Store();
-            Write();
-        }
-
-        public static void Save()
-        {
         }
     }
 
@@ -262,14 +200,13 @@ namespace UnityEngine
     /// </summary>
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions s_Options = Options(false);
-        static readonly JsonSerializerOptions s_Pretty = Options(true);
+        static readonly JsonSerializerOptions s_Options = Options();
 
-        static JsonSerializerOptions Options(bool indented)
+        static JsonSerializerOptions Options()
         {
             var resolver = new DefaultJsonTypeInfoResolver();
             resolver.Modifiers.Add(FieldsOnly);
-            return new JsonSerializerOptions { IncludeFields = true, WriteIndented = indented, TypeInfoResolver = resolver };
+            return new JsonSerializerOptions { IncludeFields = true, TypeInfoResolver = resolver };
         }
 
         static void FieldsOnly(JsonTypeInfo info)
@@ -294,26 +231,22 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null)
             {
                 return "";
             }
-            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Options);
+            return JsonSerializer.Serialize(obj, obj.GetType(), s_Options);
         }
 
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
             if (string.IsNullOrEmpty(json))
             {
-                return null;
+                return (T)(object)null;
             }
-            return JsonSerializer.Deserialize(json, type, s_Options);
+            return (T)JsonSerializer.Deserialize(json, typeof(T), s_Options);
         }
     }
 }

@@ -21,10 +21,7 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
         }
-
-        public int childCount => m_Children.Count;
 
         public Transform GetChild(int index) => m_Children[index];
 
@@ -33,18 +30,6 @@ namespace UnityEngine
         public void SetParent(Transform parent, bool worldPositionStays) => World.Reparent(this, parent, worldPositionStays);
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
-
-        public Vector3 localPosition
-        {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
 
         public Vector3 localScale
         {
@@ -117,7 +102,5 @@ namespace UnityEngine
             get { return m_SizeDelta; }
             set { m_SizeDelta = value; }
         }
-
-        public Rect rect => new Rect(-m_SizeDelta.x / 2, -m_SizeDelta.y / 2, m_SizeDelta.x, m_SizeDelta.y);
     }
 }
