@@ -507,7 +507,7 @@ namespace UnityEngine
             }
         }
 
-        static MethodInfo Receiver(Type type, string name, bool hasValue)
+        internal static MethodInfo Receiver(Type type, string name, bool hasValue)
         {
             var key = (type, name, hasValue);
             if (s_Receivers.TryGetValue(key, out MethodInfo found))

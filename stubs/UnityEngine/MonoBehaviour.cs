@@ -116,20 +116,11 @@ namespace UnityEngine
             return m;
         }
 
+        // The same lookup SendMessage uses, so a message and a sent method are found alike.
         static Message Find(Type type, string name)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    int n = m.GetParameters().Length;
-                    if (m.Name == name && n <= 1 && !m.IsGenericMethodDefinition)
-                    {
-                        return new Message { Method = m, TakesArgument = n == 1 };
-                    }
-                }
-            }
-            return null;
+            MethodInfo m = World.Receiver(type, name, true);
+            return m == null ? null : new Message { Method = m, TakesArgument = m.GetParameters().Length == 1 };
         }
 
         // Calls a message; an exception is logged and the caller goes on. A message written as a
