@@ -52,7 +52,9 @@ public static class Controls
         if (dropdown == null)
             return "no active toggle or dropdown " + path;
         int index = dropdown.options.FindIndex(o => o.text == value);
-        dropdown.value = index >= 0 ? index : int.Parse(value);
+        if (index < 0 && (!int.TryParse(value, out index) || index < 0 || index >= dropdown.options.Count))
+            return "dropdown " + path + " has no option " + value;
+        dropdown.value = index;
         return null;
     }
 
@@ -64,7 +66,7 @@ public static class Controls
         text.AppendLine("screen: " + (screen != null ? screen.name : "-") + (ui != null && ui.m_Loading != null && ui.m_Loading.activeSelf ? " (loading)" : ""));
         var top = Active<TopBar>().FirstOrDefault();
         if (top != null)
-            text.AppendLine("top bar: gold " + top.m_TxtGold.text + ", diamonds " + top.m_TxtDiamond.text);
+            text.AppendLine("top bar: gold " + top.m_TxtGold.text + ", diamonds " + top.m_TxtDiamond.text + " | buttons: " + Buttons(top.gameObject));
         if (screen != null && screen.activeInHierarchy)
             text.AppendLine("  " + Texts(screen));
         var dialogues = Active<DialogueManager>().FirstOrDefault();
@@ -89,9 +91,14 @@ public static class Controls
     static string Texts(GameObject root)
     {
         var texts = root.GetComponentsInChildren<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.name + "=" + t.text);
+        return string.Join(", ", texts) + " | buttons: " + Buttons(root);
+    }
+
+    static string Buttons(GameObject root)
+    {
         // Nested buttons show as parent/name, the form tap takes for them.
         var buttons = root.GetComponentsInChildren<Button>().Where(b => b.IsInteractable())
             .Select(b => b.transform.parent == root.transform ? b.name : b.transform.parent.name + "/" + b.name);
-        return string.Join(", ", texts) + " | buttons: " + string.Join(" ", buttons);
+        return string.Join(" ", buttons);
     }
 }

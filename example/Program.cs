@@ -22,34 +22,42 @@ public static class Program
                 continue;
             Console.WriteLine("> " + line.Trim());
             string answer = null;
-            switch (words[0])
+            try
             {
-                case "tap":
-                    answer = Controls.Tap(words[1]);
-                    EngineHost.Run(1.5f);
-                    break;
-                case "key":
-                    EngineHost.PressKey(Enum.Parse<KeyCode>(words[1]));
-                    EngineHost.Run(1.5f);
-                    break;
-                case "drag":
-                    EngineHost.Drag(float.Parse(words[1], CultureInfo.InvariantCulture));
-                    break;
-                case "set":
-                    answer = Controls.Set(words[1], words[2]);
-                    EngineHost.Run(1.5f);
-                    break;
-                case "wait":
-                    EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
-                    break;
-                case "show":
-                    break;
-                case "quit":
-                    EngineHost.Quit();
-                    return;
-                default:
-                    answer = "lines: tap NAME | key NAME | drag DX | set NAME VALUE | wait SECONDS | show | quit";
-                    break;
+                switch (words[0])
+                {
+                    case "tap":
+                        answer = Controls.Tap(words[1]);
+                        EngineHost.Run(1.5f);
+                        break;
+                    case "key":
+                        EngineHost.PressKey(Enum.Parse<KeyCode>(words[1]));
+                        EngineHost.Run(1.5f);
+                        break;
+                    case "drag":
+                        EngineHost.Drag(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "set":
+                        answer = Controls.Set(words[1], words[2]);
+                        EngineHost.Run(1.5f);
+                        break;
+                    case "wait":
+                        EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "show":
+                        break;
+                    case "quit":
+                        EngineHost.Quit();
+                        return;
+                    default:
+                        answer = Usage;
+                        break;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            {
+                // A line with a missing or unreadable word: the usage line, and the game goes on.
+                answer = Usage;
             }
             if (answer != null)
                 Console.WriteLine(answer);
@@ -57,6 +65,8 @@ public static class Program
         }
         EngineHost.Quit();
     }
+
+    const string Usage = "lines: tap NAME | key NAME | drag DX | set NAME VALUE | wait SECONDS | show | quit";
 
     static int errorsShown;
 

@@ -93,8 +93,7 @@ public class ChestTimer : MonoBehaviour
         if (!IsChestReady()) /* Have not open yet */
         {
             flag = false;
-            // Mended: OnEnable's first countdown ran before lastChestOpen was read, so the time and the
-            // open-now price stayed wrong until the next timer tick.
+            // Shows the time left and the open-now price at once, before the first timer tick.
             UpdateRemaining();
             return;
         }

@@ -113,8 +113,8 @@ public class Player : MonoBehaviour
     private void Dead()
     {
         canMove = false;
-        // Mended: this destroyed the whole player object, so PlayerDieEffectNSound and PlayerRevival
-        // could never run on it; the death is handed to Game instead.
+        // Game plays the death effect and sound and opens the continue dialogue; the player object
+        // stays for a revival.
         Game.Instance.PlayerDead();
 
     }

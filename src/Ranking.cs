@@ -69,8 +69,8 @@ public class Ranking : MonoBehaviour {
 
     public void CreateRankList()
     {
-        // Mended: each new row is added to rankList, so UpdateRank finds it by rank and the ten
-        // rows are made once.
+        // Each new row is added to rankList, so UpdateRank finds it by rank and the ten rows are
+        // made once.
         if (rankList.Count < 10)
         {
             for (int i = 0; i < 10; i++)

@@ -139,9 +139,9 @@ public class SavedGames : MonoBehaviour
         {
             // handle processing the byte array data
             profile = UserProfile.CreateFromJson(FromBytes(data));
-            // Mended: a first, empty save gives no profile, so the local one is used (and committed
-            // back); a cloud profile shows in the top bar as the local path does. Only the kept
-            // instance shows it, not a copy built again with the menu scene.
+            // A first, empty save gives no profile, so the local one is used (and committed back);
+            // a cloud profile shows in the top bar as the local one does. Only the kept instance
+            // shows it, not a copy built again with the menu scene.
             if (profile == null)
             {
                 LoadProfile();

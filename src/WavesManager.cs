@@ -132,8 +132,8 @@ public class WavesManager : MonoBehaviour
                 // the wave bonus.
                 if (m_TotalObstaclesThisWave == m_CurrentData.m_Total)//Is My last obstacles that My wave was contains
                 {
-                    // Mended: `<= 10` moved past the last wave and indexed past the data list; the
-                    // last wave now ends the loop through the else break.
+                    // Moves on while a next wave's data is there; after the last wave the else
+                    // ends the loop.
                     if ((int)(m_Wave) < m_Datalist.Count)
                     {
                         offsetMovement.ChangeEffectMovement();

@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin (ad service): ads load at once; a banner shows and hides; an interstitial
 // shows and closes; a rewarded video shows, reports its reward and closes. Interstitials and videos count what they
-// showed, so a test can see it. Not Google's code; written for this project.
+// showed, so a test can see it, and print a line when they show. Not Google's code; written for this project.
 using System;
 using UnityEngine;
 
@@ -89,6 +89,7 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             ShownCount++;
+            Debug.Log("Ad: interstitial shown and closed");
             if (OnAdClosed != null)
             {
                 OnAdClosed(this, EventArgs.Empty);
@@ -155,6 +156,7 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             ShownCount++;
+            Debug.Log("Ad: rewarded video played to the end");
             if (OnAdRewarded != null)
             {
                 OnAdRewarded(this, new Reward());

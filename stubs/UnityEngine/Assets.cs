@@ -64,7 +64,7 @@ namespace UnityEngine
         {
             if (clip == null)
             {
-                Debug.LogError("PlayOneShot was called with a null AudioClip.");
+                Debug.LogError("PlayOneShot: no clip given.");
                 return;
             }
             EngineHost.Played.Add(clip.name);

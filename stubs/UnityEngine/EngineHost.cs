@@ -97,7 +97,7 @@ namespace UnityEngine
             World.Compact();
             if (!s_Scenes.TryGetValue(index, out Action build))
             {
-                Debug.LogError("Scene with build index " + index + " couldn't be loaded: no builder registered.");
+                Debug.LogError("LoadScene: no builder for scene " + index + ".");
                 return;
             }
             World.Building++;

@@ -251,7 +251,7 @@ namespace UnityEngine
             {
                 if (p == t)
                 {
-                    Debug.LogError("Cannot make a GameObject a child of itself.");
+                    Debug.LogError("SetParent: an object cannot go under itself or its own children.");
                     return;
                 }
             }
@@ -503,7 +503,7 @@ namespace UnityEngine
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("SendMessage: nothing on " + go.name + " takes " + methodName + ".");
             }
         }
 

@@ -158,12 +158,12 @@ namespace UnityEngine
         {
             if (routine == null)
             {
-                Debug.LogError("StartCoroutine called with a null routine.");
+                Debug.LogError("StartCoroutine: no routine given.");
                 return null;
             }
             if (owner.m_Destroyed || owner.m_Dying || !owner.m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + owner.name + " is not active, so the routine does not run.");
                 return null;
             }
             var co = new Coroutine { m_Owner = owner };

@@ -52,7 +52,7 @@ namespace UnityEngine
             }
             if (obj is Transform)
             {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                Debug.LogError("Destroy: a Transform goes only with its object; destroy the object.");
                 return;
             }
             obj.m_PendingDestroy = true;
@@ -68,7 +68,7 @@ namespace UnityEngine
             }
             if (go.transform.m_Parent != null)
             {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("DontDestroyOnLoad: " + go.name + " has a parent; only top-level objects are kept across scenes.");
                 return;
             }
             go.m_Scene = World.PersistentScene;
@@ -116,7 +116,7 @@ namespace UnityEngine
         {
             if (original == null)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate: nothing to copy (null).");
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;

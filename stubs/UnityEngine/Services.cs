@@ -84,7 +84,7 @@ namespace UnityEngine
         {
             if (!s_HasTouch || index != 0)
             {
-                throw new ArgumentException("Index out of bounds.");
+                throw new ArgumentException("GetTouch: there is no touch at index " + index + ".");
             }
             return s_Touch;
         }
