@@ -17,6 +17,7 @@ public class DialogLuckyChest : MonoBehaviour {
 	public List<Button>							m_ListBtnChest;
 	public List<Transform>						posList;
 	private GameObject							m_ObjReward;
+	private Tweener								m_BgTween;
 	public ConvertLanguage[]					m_Texts;
 	
 	//var
@@ -100,7 +101,10 @@ public class DialogLuckyChest : MonoBehaviour {
 
     // bg effect
     public void BGEffectAnim() {
-        m_BgEffect.transform.DORotate(new Vector3(0, 0, 360), 5f, RotateMode.LocalAxisAdd).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
+        // The endless spin of an earlier opening is killed, so only one turns the effect.
+        if (m_BgTween != null)
+            m_BgTween.Kill();
+        m_BgTween = m_BgEffect.transform.DORotate(new Vector3(0, 0, 360), 5f, RotateMode.LocalAxisAdd).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
     }
 
     // reward effect
@@ -136,6 +140,8 @@ public class DialogLuckyChest : MonoBehaviour {
 		SavedGames.Instance.profile.ProcessBuy(ItemType.Gold, itemReward.receiveType, 0, cham, string.Empty);
 	}
 	public void HideReward() {
+		// Hidden at once, so a second click cannot credit the reward again before it has flown.
+		backBtton.gameObject.SetActive(false);
 		var posEnd	= MainMenu.Instance.btnBag.transform;
 		DisplayReward(m_ObjReward, posEnd, 0);
 	}

@@ -45,8 +45,8 @@ public class DialogWarningTreasure : MonoBehaviour {
     }
 
     /// <summary>
-    /// Price is diamondSpend scaled by total wait over remaining wait, e.g. 3600 s total, 1800 s
-    /// left, 20 spend gives 40.
+    /// Price is diamondSpend scaled by remaining wait over total wait: secondsWait holds the seconds
+    /// left and msToWait the whole wait, e.g. 1800 s left of 3600 s, 20 spend gives 10.
     /// </summary>
     public void CalculateDiamondSpend()
     {

@@ -36,9 +36,8 @@ public class DialogueManager : MonoBehaviour {
 
     private void Update()
     {
-        // GetKey is true on every frame the key is held, so a long press re-runs this branch each
-        // frame.
-        if(Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so a long press runs this once.
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             if(UIsManager.Instance.targetScreen.name== "GamePlay")
             {

@@ -19,9 +19,8 @@ public class ObjectHolder : MonoBehaviour {
         }
     }
 	void Start () {
-        // The Instance getter may already have set m_Instance to this object, and then this copy
-        // is destroyed too.
-        if(m_Instance==null)
+        // The Instance getter may already have set m_Instance to this object, which is then kept.
+        if(m_Instance==null || m_Instance==this)
         {
             m_Instance = this;
             DontDestroyOnLoad(this.gameObject);

@@ -24,7 +24,7 @@ public class SavedGames : MonoBehaviour
     private void Start()
     {
         // The first instance survives scene loads; later copies destroy their objects.
-        if (instance == null)
+        if (instance == null || instance == this)
         {
             instance = this;
             DontDestroyOnLoad(gameObject);

@@ -49,8 +49,8 @@ public class Setting : MonoBehaviour {
                     new Dropdown.OptionData(languages[1],flags[1])
         };
 
-        // The options are appended to whatever the Dropdown already holds, so entries set in the
-        // inspector come first and shift these indexes.
+        // Entries set in the inspector are cleared first, so they do not shift these indexes.
+        m_Drop.options.Clear();
         m_Drop.options.AddRange(newLanguages);
 
         m_Drop.onValueChanged.AddListener((int index) => {

@@ -35,7 +35,7 @@ public class SoundManager : MonoBehaviour {
     /// </summary>
     void Start()
     {
-        if (m_Instance == null)
+        if (m_Instance == null || m_Instance == this)
         {
             m_Instance = this;
             DontDestroyOnLoad(gameObject);

@@ -44,7 +44,7 @@ public class TimeSystem
     }
     public TimeSpan ToDateTime()    // chuyển đổi  dữ liệu kiểu datetime
     {
-        // The day field is the day of the month, yet here it is read as a count of days.
+        // The day field is the day of the month, read here as a count of days.
         return new TimeSpan(day,hour,minute,second);
     }
 
@@ -72,9 +72,8 @@ public class TimeSystem
     /// <returns></returns>
     public bool CheckTreasure()
     {
-        // TimeOfDay never holds any days, so once the stored day is 1 or more this difference
-        // stays negative.
-        if (DateTime.Now.TimeOfDay - ToDateTime() >= TimeSpan.Zero)     //.timeofday: chỉ số giờ,phút,giây
+        // Today's day of the month is added to TimeOfDay, so both sides count days the same way.
+        if (TimeSpan.FromDays(DateTime.Now.Day) + DateTime.Now.TimeOfDay - ToDateTime() >= TimeSpan.Zero)     //.timeofday: chỉ số giờ,phút,giây
         {
           
             // A new wait period starts only when the reward is granted.

@@ -23,6 +23,7 @@ public class Treasure : MonoBehaviour
 
     public List<GameObject>	m_rewardList;
     public Image			m_BgEffect;
+    private Tweener		m_BgTween;
 
     public ConvertLanguage[] m_Texts; //--> laguages
 
@@ -112,7 +113,10 @@ public class Treasure : MonoBehaviour
 
 	public void BGEffectAnim()
 	{
-		m_BgEffect.transform.DORotate (new Vector3 (0f, 0f, 360f), 5f, RotateMode.LocalAxisAdd).SetLoops (-1, LoopType.Incremental).SetEase (Ease.Linear);
+		// The endless spin of an earlier opening is killed, so only one turns the effect.
+		if (m_BgTween != null)
+			m_BgTween.Kill ();
+		m_BgTween = m_BgEffect.transform.DORotate (new Vector3 (0f, 0f, 360f), 5f, RotateMode.LocalAxisAdd).SetLoops (-1, LoopType.Incremental).SetEase (Ease.Linear);
 	}
 
 	/// <summary>
@@ -162,6 +166,8 @@ public class Treasure : MonoBehaviour
 	/// </summary>
 	public void HideReward()
 	{
+		// Hidden at once, so a second click cannot credit the rewards again before they have flown.
+		backBtton.gameObject.SetActive (false);
 		Transform cuoi = MainMenu.Instance.btnBag.transform;
 		foreach (GameObject item in m_rewardList) 
 		{

@@ -105,7 +105,7 @@ public class UIsManager : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-        if (m_Instance == null)
+        if (m_Instance == null || m_Instance == this)
         {
             m_Instance = this;
             DontDestroyOnLoad(gameObject);

@@ -15,7 +15,10 @@ public class LaunchTests : World
     public void FirstLaunchShowsTheMenuAndSavesTheDefaultProfile()
     {
         SceneBuilder.Launch(Data);
+        // Read before their Start runs, as another script may; each keeps its object.
+        var early = new Object[] { ObjectHolder.Instance, SavedGames.Instance, UIsManager.Instance, SoundManager.Instance };
         EngineHost.Run(1);
+        Assert.All(early, o => Assert.True(o));
         Assert.Equal(Screens.splash, Screen);
         Assert.True(EngineHost.RunUntil(() => Screen == Screens.main, 5));
         EngineHost.Run(1.5f);

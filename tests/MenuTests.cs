@@ -98,11 +98,13 @@ public class MenuTests : World
         Assert.Equal("", chest.m_ChestTimer.text);
         Tap("chestButton", 3f);
         Assert.True(Dialogue("DialogueTreasure"));
-        Assert.StartsWith("0h 59m", chest.m_ChestTimer.text);
+        // The wall clock may not have moved a millisecond since the open: the whole hour is left then.
+        Assert.Matches("^(1h 00m|0h 59m) ", chest.m_ChestTimer.text);
         var rewards = Treasure.Instance.m_rewardList.Select(r => r.GetComponent<ItemTreasure>()).ToList();
         Assert.Equal(3, rewards.Count);
         var expected = Credit(rewards);
-        Tap("DialogueTreasure/backBtton");
+        Tap("DialogueTreasure/backBtton", 0.1f);
+        Controls.Tap("DialogueTreasure/backBtton");
         AssertCredited(expected);
 
         int diamonds = Profile.user_Diamond;
@@ -134,6 +136,9 @@ public class MenuTests : World
         Assert.True(Dialogue("DialogueTreasure"));
     }
 
+    // Counted on the wall clock: where no millisecond has passed since the lock, all five minutes are left.
+    const string FiveMinutesOrLess = @"^(5m 00s|[0-4]m [0-5]\ds)$";
+
     /// Job 11: the ready gift box plays an ad, one picked chest's reward is credited, then the box stays locked with a countdown.
     [Fact]
     public void GiftBoxAdLuckyChestAndLock()
@@ -144,18 +149,19 @@ public class MenuTests : World
         Tap("btnGiftBox");
         Assert.Equal(1, RewardBasedVideoAd.ShownCount);
         Assert.True(Dialogue("DialogueLuckyChest"));
-        Assert.Matches(@"^[0-4]m [0-5]\ds$", box.m_GiftTimer.text);
+        Assert.Matches(FiveMinutesOrLess, box.m_GiftTimer.text);
         Tap("chest_1");
         var rewards = Controls.Find<DialogLuckyChest>("DialogueLuckyChest").GetComponentsInChildren<ItemTreasure>();
         Assert.Single(rewards);
         Assert.False(Controls.Find<Button>("chest_2").IsInteractable());
         var expected = Credit(rewards);
-        Tap("DialogueLuckyChest/backBtton");
+        Tap("DialogueLuckyChest/backBtton", 0.1f);
+        Controls.Tap("DialogueLuckyChest/backBtton");
         AssertCredited(expected);
         Assert.False(Dialogue("DialogueLuckyChest"));
         Assert.True(Controls.Find<Button>("btnShop").IsInteractable());
         Assert.False(box.btnGiftBox.IsInteractable());
-        Assert.Matches(@"^[0-4]m [0-5]\ds$", box.m_GiftTimer.text);
+        Assert.Matches(FiveMinutesOrLess, box.m_GiftTimer.text);
 
         Launch();
         Assert.False(GiftBoxTimer.Instance.btnGiftBox.IsInteractable());

@@ -225,7 +225,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame with the key held (GetKey true).
+        /// Runs one frame with the key pressed (GetKeyDown true).
         /// </summary>
         public static void PressKey(KeyCode key)
         {

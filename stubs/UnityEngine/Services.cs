@@ -76,7 +76,8 @@ namespace UnityEngine
         internal static Touch s_Touch;
         internal static Vector3 s_MousePosition;
 
-        public static bool GetKey(KeyCode key) => s_Held.Contains(key);
+        // A key is held for one frame only, so a held key went down on this frame.
+        public static bool GetKeyDown(KeyCode key) => s_Held.Contains(key);
 
         public static int touchCount => s_HasTouch ? 1 : 0;
 
