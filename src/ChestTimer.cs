@@ -68,7 +68,7 @@ public class ChestTimer : MonoBehaviour
             }
             else
             {
-                DialogueManager.Instance.DisplayDialogue("DialogueWarningTreasure", 1f);
+                DialogueManager.Instance.DisplayDialogue(DialogueString.warningTreasureDlg, 1f);
             }
 
             if (MainMenu.Instance)
@@ -201,7 +201,7 @@ public class ChestTimer : MonoBehaviour
 
         m_EffectTreasureOpen.SetActive(true);
         m_EffectTreasureClose.SetActive(false);
-        DialogueManager.Instance.DisplayDialogue("DialogueTreasure", 1f);
+        DialogueManager.Instance.DisplayDialogue(DialogueString.treasureDlg, 1f);
         StartCoroutine(ShowRewardTreasure(1f));
     }
 

@@ -121,7 +121,7 @@ public class DialogGameOver : MonoBehaviour {
 
     public void ProcessReward()
     {
-        DialogueManager.Instance.DisplayDialogue("DialogueGameOver", 0f, () =>
+        DialogueManager.Instance.DisplayDialogue(DialogueString.gameOverDlg, 0f, () =>
         {
             // Gold is granted in the dialog close callback, after the dialog has been dismissed.
             SavedGames.instance.profile.ProcessBuy(ItemType.Gold, ItemType.Gold, 0, m_Total, string.Empty);

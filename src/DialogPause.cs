@@ -33,6 +33,6 @@ public class DialogPause : MonoBehaviour
     public void ExitGame()
     {
         // Ok closes the pause dialog by name without resuming the game.
-        DialogueManager.Instance.DisplayDialogue("DialoguePause");
+        DialogueManager.Instance.DisplayDialogue(DialogueString.pauseGame);
     }
 }

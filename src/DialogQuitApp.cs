@@ -17,7 +17,7 @@ public class DialogQuitApp : MonoBehaviour
         btnCancel.onClick.AddListener(() =>
         {
             // Cancel only closes the quit dialog.
-            DialogueManager.Instance.DisplayDialogue("DialogueQuit");
+            DialogueManager.Instance.DisplayDialogue(DialogueString.quitDlg);
             SoundManager.Instance.SoundClickButton();
         });
     }

@@ -39,7 +39,7 @@ public class DialogueManager : MonoBehaviour {
         // GetKeyDown is true only on the frame the key goes down, so a long press runs this once.
         if(Input.GetKeyDown(KeyCode.Escape))
         {
-            if(UIsManager.Instance.targetScreen.name== "GamePlay")
+            if(UIsManager.Instance.targetScreen.name== Screens.gamePlay)
             {
                 if (Game.Instance.isDead)
                     return;
@@ -143,7 +143,7 @@ public class DialogueManager : MonoBehaviour {
                 if (dialogueName == DialogueString.gameOverDlg
                 || dialogueName == DialogueString.pauseGame)
                 {
-                    UIsManager.Instance.DisplayScreen("Main");
+                    UIsManager.Instance.DisplayScreen(Screens.main);
                     
                 }
             }

@@ -41,7 +41,7 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void StopAnimation()
     {
-        if (UIsManager.Instance.targetScreen.name == "GamePlay")
+        if (UIsManager.Instance.targetScreen.name == Screens.gamePlay)
         {            
             UIsManager.Instance.Loading();
             UIsManager.Instance.m_Environment.SetActive(false);
@@ -58,7 +58,7 @@ public class MainMenu : MonoBehaviour
             // Checks interactable so a second tap during the transition does nothing.
             if (!btnGo.interactable)
                 return;
-            UIsManager.Instance.DisplayScreen("GamePlay");
+            UIsManager.Instance.DisplayScreen(Screens.gamePlay);
             SoundManager.Instance.SoundClickButton();
             DisableAllButton();
         });
@@ -66,7 +66,7 @@ public class MainMenu : MonoBehaviour
         {
             if (!btnShop.interactable)
                 return;
-            UIsManager.Instance.DisplayScreen("Shop");
+            UIsManager.Instance.DisplayScreen(Screens.shop);
             SoundManager.Instance.SoundClickButton();
             DisableAllButton();
         });
@@ -74,7 +74,7 @@ public class MainMenu : MonoBehaviour
         {
             if (!btnRank.interactable)
                 return;
-            UIsManager.Instance.DisplayScreen("Rank");
+            UIsManager.Instance.DisplayScreen(Screens.rank);
             SoundManager.Instance.SoundClickButton();
             DisableAllButton();
         });
@@ -82,7 +82,7 @@ public class MainMenu : MonoBehaviour
         {
             if (!btnQuest.interactable)
                 return;
-            UIsManager.Instance.DisplayScreen("Quest");
+            UIsManager.Instance.DisplayScreen(Screens.quest);
             SoundManager.Instance.SoundClickButton();
             DisableAllButton();
         });
@@ -90,7 +90,7 @@ public class MainMenu : MonoBehaviour
         {
             if (!btnBag.interactable)
                 return;
-            UIsManager.Instance.DisplayScreen("Bag");
+            UIsManager.Instance.DisplayScreen(Screens.bag);
             SoundManager.Instance.SoundClickButton();
             DisableAllButton();
         });

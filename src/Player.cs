@@ -104,7 +104,7 @@ public class Player : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D col)
     {
-        if (col.gameObject.tag == "obstacle")
+        if (col.gameObject.tag == Tags.obstacle)
         {
             Dead();
         }

@@ -68,7 +68,7 @@ public class SavedGames : MonoBehaviour
     #region Cloud
     void LoadFromCloud()
     {
-        OpenSavedGame("profile");
+        OpenSavedGame(JsonID.profileID);
     }
 
     void SaveToCloud()

@@ -66,7 +66,7 @@ public class Item : MonoBehaviour {
 
     public void InitItem() {
 
-        transform.localScale = new Vector3(1,1,1);
+        transform.localScale = Vector3.one;
     }
 
     void SetItemSelected() {
@@ -95,7 +95,7 @@ public class Item : MonoBehaviour {
             receiveType == ItemType.Pack_1 || 
             receiveType == ItemType.Pack_2 ||
             receiveType == ItemType.Accessories) {
-            DialogueManager.Instance.DisplayDialogue("DialogueItemDetail", 1.0f);
+            DialogueManager.Instance.DisplayDialogue(DialogueString.itemDetailDlg, 1.0f);
         }
         // Skin and Gold have no detail dialog and go straight to buying.
         if(receiveType == ItemType.Skin || receiveType == ItemType.Gold) {
@@ -108,7 +108,7 @@ public class Item : MonoBehaviour {
         // Purchases with in-game currency are confirmed in a dialog. Real-money purchases go
         // straight to the store with m_Id as the product id.
         if(buyType != ItemType.Money) {
-            DialogueManager.Instance.DisplayDialogue("DialogueBuy", 1.0f);
+            DialogueManager.Instance.DisplayDialogue(DialogueString.buyDlg, 1.0f);
             return;
         }
         else {
@@ -295,7 +295,7 @@ public class ProcessBuyItem {
 
             //check money
             if(!SavedGames.Instance.profile.CheckPriceToBuy(item.buyType, price)) {
-                DialogueManager.Instance.DisplayDialogue("DialogueWarningBuy", 1.0f);
+                DialogueManager.Instance.DisplayDialogue(DialogueString.warningBuyDlg, 1.0f);
                 return;
             }
 

@@ -38,7 +38,7 @@ public class TopBar : MonoBehaviour {
             if(!btnSettings.interactable)
                 return;
             
-            DialogueManager.Instance.DisplayDialogue("DialogueSetting", 1.0f);
+            DialogueManager.Instance.DisplayDialogue(DialogueString.settingDlg, 1.0f);
             SoundManager.Instance.SoundClickButton();
             if(MainMenu.Instance)
                 MainMenu.Instance.DisableAllButton();
@@ -49,7 +49,7 @@ public class TopBar : MonoBehaviour {
             if(!btnShopGold.interactable)
                 return;
 
-            UIsManager.Instance.DisplayScreen("Shop");
+            UIsManager.Instance.DisplayScreen(Screens.shop);
 
             if(MainMenu.Instance)
                 MainMenu.Instance.DisableAllButton();
@@ -60,7 +60,7 @@ public class TopBar : MonoBehaviour {
             if(!btnShopDiamond.interactable)
                 return;
 
-            UIsManager.Instance.DisplayScreen("Shop");
+            UIsManager.Instance.DisplayScreen(Screens.shop);
 
             if(MainMenu.Instance)
                 MainMenu.Instance.DisableAllButton();

@@ -189,7 +189,7 @@ public class UIsManager : MonoBehaviour
 
 	public void PlayAnimationShop(RectTransform A)
 	{
-		tweenPlayShop = A.DOAnchorPos(new Vector2(0,0), 0.5f).SetEase(easeStyle);
+		tweenPlayShop = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
 	/// <summary>
@@ -205,7 +205,7 @@ public class UIsManager : MonoBehaviour
 
 	public void PlayAnimationRank(RectTransform A)
 	{
-		tweenPlayRank = A.DOAnchorPos(new Vector2(0,0), 0.5f).SetEase(easeStyle);
+		tweenPlayRank = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
 	public void StopAnimationRank(RectTransform B, float x, Action callback)
@@ -218,7 +218,7 @@ public class UIsManager : MonoBehaviour
 
 	public void PlayAnimationQuest(RectTransform A)
 	{
-		tweenPlayQuest = A.DOAnchorPos(new Vector2(0,0), 0.5f).SetEase(easeStyle);
+		tweenPlayQuest = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
 	public void StopAnimationQuest(RectTransform B, float x, Action callback)
@@ -231,7 +231,7 @@ public class UIsManager : MonoBehaviour
 
 	public void PlayAnimationBag(RectTransform A)
 	{
-		tweenPlayBag = A.DOAnchorPos(new Vector2(0,0), 0.5f).SetEase(easeStyle);
+		tweenPlayBag = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
 	public void StopAnimationBag(RectTransform B, float x, Action callback)

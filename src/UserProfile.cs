@@ -168,7 +168,7 @@ public class UserProfile
 
     public void Save()
     {
-        PlayerPrefs.SetString("profile", SaveToString());
+        PlayerPrefs.SetString(JsonID.profileID, SaveToString());
     }
 
     /// <summary>
@@ -176,12 +176,12 @@ public class UserProfile
     /// </summary>
     public static string GetJsonFromMemory()
     {
-        if (!PlayerPrefs.HasKey("profile"))
+        if (!PlayerPrefs.HasKey(JsonID.profileID))
         {
             UserProfile newUser = new UserProfile("Penguin", 1000, 100);
             return newUser.SaveToString();
         }
-        return PlayerPrefs.GetString("profile");       
+        return PlayerPrefs.GetString(JsonID.profileID);       
     }
 
     /// <summary>
