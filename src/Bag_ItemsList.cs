@@ -81,7 +81,7 @@ public class Bag_ItemsList : MonoBehaviour
     /// </summary>
     public void ClearList()
     {
-        foreach (Transform child in m_contents.transform)
+        foreach (Transform child in m_contents)
         {
             Destroy(child.gameObject);
         }

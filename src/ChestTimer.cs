@@ -133,7 +133,7 @@ public class ChestTimer : MonoBehaviour
 
             // Seconds left; goes negative once the wait has passed, e.g. 5000 ms wait and 6000 ms
             // elapsed gives -1.
-            float secondsLeft = (float)(msToWait - m) / 1000.0f;
+            float secondsLeft = (msToWait - m) / 1000.0f;
             secondsWait = secondsLeft;
 
             string r = string.Empty;
@@ -181,7 +181,7 @@ public class ChestTimer : MonoBehaviour
         ulong diff = (ulong)DateTime.Now.Ticks - lastChestOpen;
         ulong m = diff / TimeSpan.TicksPerMillisecond;
 
-        float secondsLeft = (float)(msToWait - m) / 1000.0f;
+        float secondsLeft = (msToWait - m) / 1000.0f;
 
         if (secondsLeft < 0 || checkOpenNow)
             return true;

@@ -22,10 +22,9 @@ public class DialogBuy : MonoBehaviour
 
         btnYes.onClick.AddListener(() =>
         {
-            Item m_SelectedItem = Shop.Instance.GetItemSelected();
             // A fresh purchase object is made per click for whatever item the shop has selected at
             // that moment.
-            buyItem = new ProcessBuyItem(m_SelectedItem);
+            buyItem = new ProcessBuyItem(Shop.Instance.GetItemSelected());
             buyItem.Buy();
 
             DialogueManager.Instance.DisplayDialogue(child);

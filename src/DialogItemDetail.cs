@@ -39,8 +39,7 @@ public class DialogItemDetail : MonoBehaviour
     {
         if (Shop.Instance != null)
         {
-            Item selectedItem = Shop.Instance.GetItemSelected();
-            Display(selectedItem);
+            Display(Shop.Instance.GetItemSelected());
         }
             
     }
@@ -94,8 +93,7 @@ public class DialogItemDetail : MonoBehaviour
         {
             // Buys whatever the shop has selected now, which is the item shown here unless the
             // selection changed.
-            Item m_SelectedItem = Shop.Instance.GetItemSelected();
-            buyItem = new ProcessBuyItem(m_SelectedItem);
+            buyItem = new ProcessBuyItem(Shop.Instance.GetItemSelected());
             buyItem.Buy();
 
             DialogueManager.Instance.DisplayDialogue(child);

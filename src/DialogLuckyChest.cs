@@ -66,21 +66,21 @@ public class DialogLuckyChest : MonoBehaviour {
 		for(int i=0;i<m_ListBtnChest.Count;i++) {
             // A button and its open-chest object share an index, so both lists must stay in the
             // same order. Every button is disabled, which allows only one pick.
-            if (m_ListBtnChest.ToArray()[i].name == targetButton.name) {
-                m_ListBtnChest.ToArray()[i].gameObject.SetActive(false);
-                m_ListObjChestOpen.ToArray()[i].SetActive(true);
+            if (m_ListBtnChest[i].name == targetButton.name) {
+                m_ListBtnChest[i].gameObject.SetActive(false);
+                m_ListObjChestOpen[i].SetActive(true);
             }
-            m_ListBtnChest.ToArray()[i].interactable	= false;
+            m_ListBtnChest[i].interactable	= false;
 		}
     }
     public void InitChest() {
         backBtton.gameObject.SetActive(false);
-        txtPick.gameObject.SetActive(true);
+        txtPick.SetActive(true);
 		BGEffectAnim();
 		for(int i=0;i<m_ListBtnChest.Count;i++) {
-			m_ListBtnChest.ToArray()[i].gameObject.SetActive(true);
-			m_ListObjChestOpen.ToArray()[i].SetActive(false);
-			m_ListBtnChest.ToArray()[i].interactable	= true;
+			m_ListBtnChest[i].gameObject.SetActive(true);
+			m_ListObjChestOpen[i].SetActive(false);
+			m_ListBtnChest[i].interactable	= true;
 		}
     }
     public void CreateReward(Transform chestTrans, Transform endPos) {
@@ -96,7 +96,7 @@ public class DialogLuckyChest : MonoBehaviour {
         // The back button appears only once a reward exists, so HideReward always has m_ObjReward
         // set.
         backBtton.gameObject.SetActive(true);
-        txtPick.gameObject.SetActive(false);
+        txtPick.SetActive(false);
     }
 
     // bg effect
@@ -111,7 +111,7 @@ public class DialogLuckyChest : MonoBehaviour {
     public void DisplayReward(GameObject objReward, Transform endPos, float delta) {
 		var itemReward	= objReward.GetComponent<ItemTreasure>();
 		// delta is both the target scale and a mode flag: 1 reveals the reward at its chest slot,
-		// 0 shrinks it into the bag and credits gold. Only 1 and 0 are ever passed, so the exact
+		// 0 shrinks it into the bag and credits it. Only 1 and 0 are ever passed, so the exact
 		// float comparison holds.
 		if(delta == 1) {
 			objReward.transform.DORotate(new Vector3(0,0,360), 1, RotateMode.FastBeyond360).SetEase(easeStyleRotate);
@@ -134,16 +134,15 @@ public class DialogLuckyChest : MonoBehaviour {
     }
 	
 	public void ReceiveTreasure(GameObject objReward, ItemTreasure itemReward) {
-		// The quantity text must be a plain integer, which is credited as gold only after the
-		// scale-down finishes.
-		var cham		= Int32.Parse(itemReward.m_txtQuantity.text);
-		SavedGames.Instance.profile.ProcessBuy(ItemType.Gold, itemReward.receiveType, 0, cham, string.Empty);
+		// The quantity text must be a plain integer, which is credited as the reward's receive type only
+		// after the scale-down finishes.
+		var amount		= Int32.Parse(itemReward.m_txtQuantity.text);
+		SavedGames.Instance.profile.ProcessBuy(ItemType.Gold, itemReward.receiveType, 0, amount, string.Empty);
 	}
 	public void HideReward() {
 		// Hidden at once, so a second click cannot credit the reward again before it has flown.
 		backBtton.gameObject.SetActive(false);
-		var posEnd	= MainMenu.Instance.btnBag.transform;
-		DisplayReward(m_ObjReward, posEnd, 0);
+		DisplayReward(m_ObjReward, MainMenu.Instance.btnBag.transform, 0);
 	}
 	public void ClearReward() {
 		Destroy(m_ObjReward);

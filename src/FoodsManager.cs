@@ -41,7 +41,7 @@ public class FoodsManager : MonoBehaviour
             {
                 // Picks uniformly over the whole list; Random.Range with ints excludes the max, so
                 // index stays below Count.
-                var food = m_ListObjFoods.ToArray()[Random.Range(0, m_ListObjFoods.Count)];
+                var food = m_ListObjFoods[Random.Range(0, m_ListObjFoods.Count)];
                 var newObjFood = Instantiate(food, m_Transform.position, Quaternion.identity);
                 newObjFood.SendMessage("InitFood");
                 // Waits one second beyond the game's spawn time, fixed once when the coroutine
@@ -81,9 +81,9 @@ public class FoodsManager : MonoBehaviour
         {
             // Destroyed entries are skipped but still removed, so the loop always empties the
             // list.
-            if (m_Foods.ToArray()[0] != null)
+            if (m_Foods[0] != null)
             {
-                m_Foods.ToArray()[0].Dead();
+                m_Foods[0].Dead();
             }
             m_Foods.RemoveAt(0);
         }

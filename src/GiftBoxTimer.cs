@@ -119,7 +119,7 @@ public class GiftBoxTimer : MonoBehaviour {
             ulong m = diff / TimeSpan.TicksPerMillisecond;
             // Example: 120000 ms elapsed leaves (300000 - 120000) / 1000 = 180 s, shown as "3m
             // 00s".
-            float secRemaining = (msToWait - (float)m) / 1000f;
+            float secRemaining = (msToWait - m) / 1000f;
 
             string r = "";
             r += ((int)secRemaining / 60).ToString() + "m ";
@@ -148,13 +148,13 @@ public class GiftBoxTimer : MonoBehaviour {
     public void ReadyOpen()
     {
         m_GiftTimer.text = "";
-        m_ViewAds.gameObject.SetActive(true);
+        m_ViewAds.SetActive(true);
         imgGiftBox.SetActive(true);
     }
     
     public void CannotOpen()
     {
-        m_ViewAds.gameObject.SetActive(false);
+        m_ViewAds.SetActive(false);
         imgGiftBox.SetActive(false);
     }
     
@@ -166,7 +166,7 @@ public class GiftBoxTimer : MonoBehaviour {
 
         ulong diff = ((ulong)DateTime.Now.Ticks - lastGiftOpen);
         ulong m = diff / TimeSpan.TicksPerMillisecond;
-        float secRemaining = (msToWait - (float)m) / 1000f;
+        float secRemaining = (msToWait - m) / 1000f;
 
         if (secRemaining < 0)
             return true;
@@ -182,7 +182,7 @@ public class GiftBoxTimer : MonoBehaviour {
         yield return new WaitForEndOfFrame();
         t = new System.Timers.Timer();
         t.Interval = 1000;
-        t.Elapsed += new ElapsedEventHandler(t_Tick);
+        t.Elapsed += t_Tick;
         t.Start();
         UpdateRemaining();
     }

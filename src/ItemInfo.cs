@@ -62,7 +62,7 @@ public class ItemInfo {
 
     static bool CheckItem(string id) {
         // A match is found by exact string equality. Any match at all counts as owned.
-        return SavedGames.Instance.profile.itemsInBag.Find(x => x == id) != null ? true : false;
+        return SavedGames.Instance.profile.itemsInBag.Find(x => x == id) != null;
     }
 
     static bool CheckPack(string groupName) {

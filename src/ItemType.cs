@@ -1,5 +1,5 @@
 /// <summary>
-/// Treasure credits its rewards as Gold through the profile's ProcessBuy.
+/// Treasure credits each reward as its receive type through the profile's ProcessBuy, paid as Gold at price 0.
 /// </summary>
 public enum ItemType
 {

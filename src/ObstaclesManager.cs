@@ -62,10 +62,10 @@ public class ObstaclesManager : MonoBehaviour
         {
            
                 // Destroyed entries are only dropped from the list, never called.
-                if (m_Obstacles.ToArray()[0] != null)
+                if (m_Obstacles[0] != null)
                 {
 
-                    m_Obstacles.ToArray()[0].Dead();
+                    m_Obstacles[0].Dead();
                 }
 
                 // Index 0 is removed on every pass whether or not it was null, so the loop always

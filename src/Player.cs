@@ -90,7 +90,7 @@ public class Player : MonoBehaviour
     {
         // Movement is blocked whenever the game speed is zero, which also overrides the flag set
         // by the intro tween.
-        canMove = Game.Instance.GetSpeed() != 0 ? true : false;
+        canMove = Game.Instance.GetSpeed() != 0;
         ApplyControl();      // Tạo sự tương tác của người chơii với game 
 
     }

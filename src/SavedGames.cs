@@ -169,14 +169,12 @@ public class SavedGames : MonoBehaviour
     /// </summary>
     byte[] ToBytes()
     {
-        byte[] bytes =  System.Text.Encoding.UTF8.GetBytes(profile.SaveToString());
-        return bytes;
+        return System.Text.Encoding.UTF8.GetBytes(profile.SaveToString());
     }
 
     string FromBytes(byte[] bytes)
     {
-        string sss = System.Text.Encoding.UTF8.GetString(bytes);
-        return sss;
+        return System.Text.Encoding.UTF8.GetString(bytes);
     }
     #endregion
 }

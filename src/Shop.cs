@@ -196,9 +196,7 @@ public class Shop : MonoBehaviour {
 
     public void UpdateItemLanguage() {
         
-        Item[] m_Items = shopItemList.m_content.GetComponentsInChildren<Item>();
-
-        foreach(Item item in m_Items) {
+        foreach(Item item in shopItemList.m_content.GetComponentsInChildren<Item>()) {
             
             item.UpdateLanguage();
         }
@@ -206,9 +204,7 @@ public class Shop : MonoBehaviour {
 
     public void UpdateItemBought() {
 
-        Item[] m_Items = shopItemList.m_content.GetComponentsInChildren<Item>();
-        
-        foreach(Item item in m_Items) {
+        foreach(Item item in shopItemList.m_content.GetComponentsInChildren<Item>()) {
 
             item.CheckBought();
         }

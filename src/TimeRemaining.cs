@@ -64,7 +64,7 @@ public class TimeRemaining : MonoBehaviour
         t = new Timer();
         // timeCountDown is in seconds, so 1 gives a 1000 ms tick.
         t.Interval = timeCountDown * 1000;
-        t.Elapsed += new ElapsedEventHandler(t_Tick);
+        t.Elapsed += t_Tick;
         // Computed once here so the label has a value before the first tick.
         ts = dateTime.Subtract(DateTime.Now.TimeOfDay);
 
@@ -81,8 +81,7 @@ public class TimeRemaining : MonoBehaviour
     private IEnumerator UpdateInfo()
     {
         yield return new WaitForSeconds(timeCountDown * 60);
-        string texts = $"{ts.Hours}h : {ts.Minutes}m";
-        UpdateTimeRemaining(texts);
+        UpdateTimeRemaining($"{ts.Hours}h : {ts.Minutes}m");
         StartCoroutine(UpdateInfo());
     }
 

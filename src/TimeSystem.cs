@@ -31,16 +31,13 @@ public class TimeSystem
     static public TimeSystem CreateFromJson(string json) 
     {
         
-        TimeSystem info = JsonUtility.FromJson<TimeSystem>(json);
-        return info;
+        return JsonUtility.FromJson<TimeSystem>(json);
     }
 
     public void Reset()
     {
         // Example: at 22:00 with 4 hours, the fields become the next day's date with an hour of 2.
-        TimeSpan Hours = new TimeSpan(timeRemaining, 0, 0);
-        var dateTime = DateTime.Now + Hours;
-        ToTimeSystem(dateTime);
+        ToTimeSystem(DateTime.Now + new TimeSpan(timeRemaining, 0, 0));
     }
     public TimeSpan ToDateTime()    // chuyển đổi  dữ liệu kiểu datetime
     {

@@ -157,8 +157,8 @@ public class Treasure : MonoBehaviour
 	{
 		// The quantity label is the amount credited; int.Parse throws if the label is not a plain
 		// integer.
-		var pick_treasure = int.Parse (itemReward.m_txtQuantity.text);
-		SavedGames.Instance.profile.ProcessBuy (ItemType.Gold, itemReward.receiveType, 0, pick_treasure, string.Empty);
+		var amount = int.Parse (itemReward.m_txtQuantity.text);
+		SavedGames.Instance.profile.ProcessBuy (ItemType.Gold, itemReward.receiveType, 0, amount, string.Empty);
 	}
 
 	/// <summary>
@@ -168,10 +168,10 @@ public class Treasure : MonoBehaviour
 	{
 		// Hidden at once, so a second click cannot credit the rewards again before they have flown.
 		backBtton.gameObject.SetActive (false);
-		Transform cuoi = MainMenu.Instance.btnBag.transform;
+		Transform bagButton = MainMenu.Instance.btnBag.transform;
 		foreach (GameObject item in m_rewardList) 
 		{
-			DisplayReward (item, cuoi, 0);
+			DisplayReward (item, bagButton, 0);
 		}
 	}
 

@@ -189,8 +189,7 @@ public class UserProfile
     /// </summary>
     public static UserProfile GuestUser()
     {
-        UserProfile newUser = new UserProfile("Penguin", 1000, 100);
-        return newUser;
+        return new UserProfile("Penguin", 1000, 100);
 
     }
 

@@ -69,7 +69,7 @@ public class WavesManager : MonoBehaviour
     public void StartFirstWave()
     {
         m_Wave = Wave.wave_1;
-        m_CurrentData = m_Datalist.ToArray()[(int)m_Wave - 1];
+        m_CurrentData = m_Datalist[(int)m_Wave - 1];
     }
 
     public void GameStarting ()
@@ -140,7 +140,7 @@ public class WavesManager : MonoBehaviour
 
                         //Przygotowanie do kolejnej fali menu
                         m_Wave++;
-                        m_CurrentData = m_Datalist.ToArray()[(int)m_Wave - 1];
+                        m_CurrentData = m_Datalist[(int)m_Wave - 1];
                         arrays = m_CurrentData.m_List.ToArray();
                         m_TotalObstaclesThisWave = 0; //clear m_TotalObstaclesThisWave
                         GoldBonusWave();  //gold per wave clear
@@ -182,13 +182,11 @@ public class WavesManager : MonoBehaviour
 
         // Spawns 23 units above the player, 0.75 inside the left or right bound; with minX -5, x
         // is -4.25.
-        Vector3 defaultPoss = Vector3.up * target.m_ThisTransform.position.y + new Vector3(0, 23, 0);
+        Vector3 abovePlayer = Vector3.up * target.m_ThisTransform.position.y + new Vector3(0, 23, 0);
 
         float[] posX_Array = new float[] { target.minX + 0.75f, target.maxX - 0.75f };
 
-        Vector3 newPos = new Vector3(posX_Array[Random.Range(0, posX_Array.Length)], defaultPoss.y, 0);
-    
-        return newPos;
+        return new Vector3(posX_Array[Random.Range(0, posX_Array.Length)], abovePlayer.y, 0);
     }
 
     //Update golds every wave

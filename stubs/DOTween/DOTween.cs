@@ -101,8 +101,7 @@ namespace DG.Tweening
             {
                 if (duration > 0f && elapsed < duration - Epsilon)
                 {
-                    float t = elapsed / duration;
-                    Apply(Evaluate(ease, t));
+                    Apply(Evaluate(ease, elapsed / duration));
                     return;
                 }
                 Apply(1f);

@@ -235,8 +235,7 @@ namespace UnityEngine
             }
             if (value is Array array)
             {
-                Type element = t.GetElementType();
-                Array copy = Array.CreateInstance(element, array.Length);
+                Array copy = Array.CreateInstance(t.GetElementType(), array.Length);
                 map[value] = copy;
                 for (int i = 0; i < array.Length; i++)
                 {
