@@ -92,7 +92,7 @@ public class UserInfo {
     public void UpdateUsername(string _name) {
         userName.text = _name;
     }
-    public void UpdatePengin(Sprite _penguin)
+    public void UpdatePenguin(Sprite _penguin)
     {
         imgPenguin.sprite = _penguin;
     }

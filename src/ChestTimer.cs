@@ -22,7 +22,7 @@ public class ChestTimer : MonoBehaviour
     /// False while counting down, true once the ready animation has been started so Update stops
     /// polling.
     /// </summary>
-    private bool flag;
+    private bool chestReady;
 
     public Text m_ChestTimer;
 
@@ -38,7 +38,7 @@ public class ChestTimer : MonoBehaviour
     private string strRemain = string.Empty;
 
     private ulong lastChestOpen;
-    System.Timers.Timer t;
+    System.Timers.Timer timer;
     TimeSpan ts;
     public static ChestTimer Instance
     {
@@ -81,7 +81,7 @@ public class ChestTimer : MonoBehaviour
         // current tick count exceeds the wait.
         if (!PlayerPrefs.HasKey("LastChestOpen"))
         {
-            flag = true;
+            chestReady = true;
             AnimationWaitOpen();
         }
         else
@@ -92,7 +92,7 @@ public class ChestTimer : MonoBehaviour
 
         if (!IsChestReady()) /* Have not open yet */
         {
-            flag = false;
+            chestReady = false;
             // Shows the time left and the open-now price at once, before the first timer tick.
             UpdateRemaining();
             return;
@@ -105,7 +105,7 @@ public class ChestTimer : MonoBehaviour
 
     void Update()
     {
-        if (!flag)
+        if (!chestReady)
         {
             // Copies the text built on the timer thread; UI Text is only touched here on the main
             // thread.
@@ -114,7 +114,7 @@ public class ChestTimer : MonoBehaviour
             if (IsChestReady()) /* Is time ready for open chest */
             {
                 AnimationWaitOpen();
-                flag = true; /* Quit loop */
+                chestReady = true; /* Quit loop */
             }
         }
     }
@@ -125,15 +125,15 @@ public class ChestTimer : MonoBehaviour
     /// </summary>
     void UpdateRemaining()
     {
-        if (!flag)
+        if (!chestReady)
         {
             ulong diff = (ulong)DateTime.Now.Ticks - lastChestOpen;
             // Ticks are 100 ns, so dividing by TicksPerMillisecond gives elapsed milliseconds.
-            ulong m = diff / TimeSpan.TicksPerMillisecond;
+            ulong elapsedMs = diff / TimeSpan.TicksPerMillisecond;
 
             // Seconds left; goes negative once the wait has passed, e.g. 5000 ms wait and 6000 ms
             // elapsed gives -1.
-            float secondsLeft = (msToWait - m) / 1000.0f;
+            float secondsLeft = (msToWait - elapsedMs) / 1000.0f;
             secondsWait = secondsLeft;
 
             string r = string.Empty;
@@ -154,7 +154,7 @@ public class ChestTimer : MonoBehaviour
         PlayerPrefs.SetString("LastChestOpen", DateTime.Now.Ticks.ToString());
 
         checkOpenNow = false;
-        flag = false; /* Count down again */
+        chestReady = false; /* Count down again */
         UpdateRemaining();
     }
 
@@ -179,9 +179,9 @@ public class ChestTimer : MonoBehaviour
     public bool IsChestReady()
     {
         ulong diff = (ulong)DateTime.Now.Ticks - lastChestOpen;
-        ulong m = diff / TimeSpan.TicksPerMillisecond;
+        ulong elapsedMs = diff / TimeSpan.TicksPerMillisecond;
 
-        float secondsLeft = (msToWait - m) / 1000.0f;
+        float secondsLeft = (msToWait - elapsedMs) / 1000.0f;
 
         if (secondsLeft < 0 || checkOpenNow)
             return true;
@@ -244,17 +244,17 @@ public class ChestTimer : MonoBehaviour
     public IEnumerator ShowTimeRemaining()
     {
         yield return new WaitForEndOfFrame();
-        t = new System.Timers.Timer();
+        timer = new System.Timers.Timer();
         // Ticks once a minute, matching the minute resolution of the displayed text.
-        t.Interval = 1 * 60 * 1000;
-        t.Elapsed += t_Tick;
-        t.Start();
+        timer.Interval = 1 * 60 * 1000;
+        timer.Elapsed += OnTimerElapsed;
+        timer.Start();
 
         // Fills the text immediately instead of waiting for the first one-minute tick.
         UpdateRemaining();
     }
 
-    void t_Tick(object sender, EventArgs e)
+    void OnTimerElapsed(object sender, EventArgs e)
     {
         UpdateRemaining();
     }
@@ -274,10 +274,10 @@ public class ChestTimer : MonoBehaviour
     /// </summary>
     public void Stop()
     {
-        if (t != null)
+        if (timer != null)
         {
-            t.Stop();
-            t.Dispose();
+            timer.Stop();
+            timer.Dispose();
         }
     }
 

@@ -70,12 +70,12 @@ public class DialogGameOver : MonoBehaviour {
         int gold = GamePlay.Instance.gold;
         // Reads the fish count from the on-screen text, so it throws if that text is not an
         // integer.
-        int fishs = int.Parse(GamePlay.Instance.m_TxtFishItems.text);
+        int fishCount = int.Parse(GamePlay.Instance.m_TxtFishItems.text);
         // Integer division; e.g. 7 fish at a rate of 2 yields 3 gold. A rate of 0 would throw.
-        m_GoldOfFish = fishs / fishChangeValue;
+        m_GoldOfFish = fishCount / fishChangeValue;
         m_Total = gold + m_GoldOfFish;
 
-        AnimationTextArea(gold, fishs, m_Total, m_GoldOfFish);
+        AnimationTextArea(gold, fishCount, m_Total, m_GoldOfFish);
     }
 
     void AnimationTextValue(int startValue, int endValue, Text _text, float duration)
@@ -113,17 +113,17 @@ public class DialogGameOver : MonoBehaviour {
 
     public void DoubleGold()
     {
-        int m_OldTotal = m_Total;
+        int oldTotal = m_Total;
         // Doubles the current total, so calling it twice gives four times the original.
         m_Total *= 2;
-        AnimationTextValue(m_OldTotal, m_Total, m_TxtTotal, 0.5f);
+        AnimationTextValue(oldTotal, m_Total, m_TxtTotal, 0.5f);
     }
 
     public void ProcessReward()
     {
         DialogueManager.Instance.DisplayDialogue(DialogueString.gameOverDlg, 0f, () =>
         {
-            // Gold is granted in the dialog close callback, after the dialog has been dismissed.
+            // Gold is granted in the dialog close callback, once its close animation has ended.
             SavedGames.instance.profile.ProcessBuy(ItemType.Gold, ItemType.Gold, 0, m_Total, string.Empty);
         });
     }

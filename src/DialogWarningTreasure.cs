@@ -50,11 +50,11 @@ public class DialogWarningTreasure : MonoBehaviour {
     /// </summary>
     public void CalculateDiamondSpend()
     {
-        float totalSec = ChestTimer.Instance.secondsWait;
-        float remindSec = ChestTimer.Instance.msToWait / 1000f;
+        float secondsLeft = ChestTimer.Instance.secondsWait;
+        float totalSeconds = ChestTimer.Instance.msToWait / 1000f;
 
         // The cast truncates toward zero.
-        diamondNeed = (int)((totalSec * diamondSpend)/ (remindSec));
+        diamondNeed = (int)((secondsLeft * diamondSpend)/ (totalSeconds));
 
         m_TxtDiamond.text = diamondNeed.ToString();
     }

@@ -32,12 +32,12 @@ public class FoodsManager : MonoBehaviour
     }
     public IEnumerator CreateFood()
     {
-        var m_Game = Game.Instance;
-        var spawnDelay = m_Game.GetSpawnTime(null);
+        var game = Game.Instance;
+        var spawnDelay = game.GetSpawnTime(null);
         yield return new WaitForSeconds(2f);
-        while (!m_Game.isDead)
+        while (!game.isDead)
         {
-            if (m_Game.GetSpeed() != 0)
+            if (game.GetSpeed() != 0)
             {
                 // Picks uniformly over the whole list; Random.Range with ints excludes the max, so
                 // index stays below Count.

@@ -62,21 +62,21 @@ public class GamePlay : MonoBehaviour
         gold = 0;
     }
 
-    public void UpdateFood(int newF)
+    public void UpdateFood(int newFood)
     {
         // Skips the text update when the value is unchanged.
-        if (newF == food)
+        if (newFood == food)
             return;
-        food = newF;
+        food = newFood;
         m_TxtFishItems.text = food.ToString();
     }
 
-    public void UpdateGold(int newG)
+    public void UpdateGold(int newGold)
     {
-        if (newG == gold)
+        if (newGold == gold)
             return;
         // Gold is stored but has no text shown here.
-        gold = newG;
+        gold = newGold;
     }
 
     public void UpdateTopGamePlay(int newFood, int newGold)

@@ -16,7 +16,7 @@ public class GiftBoxTimer : MonoBehaviour {
     public GameObject imgGiftBox;
 
     ulong lastGiftOpen;
-    System.Timers.Timer t;
+    System.Timers.Timer timer;
     System.TimeSpan ts;
     /// <summary>
     /// Lock length in milliseconds, compared against elapsed DateTime ticks converted to
@@ -116,10 +116,10 @@ public class GiftBoxTimer : MonoBehaviour {
         {
             // Elapsed time in ticks; 10000 ticks make one millisecond.
             ulong diff = ((ulong)DateTime.Now.Ticks - lastGiftOpen);
-            ulong m = diff / TimeSpan.TicksPerMillisecond;
+            ulong elapsedMs = diff / TimeSpan.TicksPerMillisecond;
             // Example: 120000 ms elapsed leaves (300000 - 120000) / 1000 = 180 s, shown as "3m
             // 00s".
-            float secRemaining = (msToWait - m) / 1000f;
+            float secRemaining = (msToWait - elapsedMs) / 1000f;
 
             string r = "";
             r += ((int)secRemaining / 60).ToString() + "m ";
@@ -165,8 +165,8 @@ public class GiftBoxTimer : MonoBehaviour {
     {
 
         ulong diff = ((ulong)DateTime.Now.Ticks - lastGiftOpen);
-        ulong m = diff / TimeSpan.TicksPerMillisecond;
-        float secRemaining = (msToWait - m) / 1000f;
+        ulong elapsedMs = diff / TimeSpan.TicksPerMillisecond;
+        float secRemaining = (msToWait - elapsedMs) / 1000f;
 
         if (secRemaining < 0)
             return true;
@@ -180,14 +180,14 @@ public class GiftBoxTimer : MonoBehaviour {
     public IEnumerator ShowTimeRemaining()
     {
         yield return new WaitForEndOfFrame();
-        t = new System.Timers.Timer();
-        t.Interval = 1000;
-        t.Elapsed += t_Tick;
-        t.Start();
+        timer = new System.Timers.Timer();
+        timer.Interval = 1000;
+        timer.Elapsed += OnTimerElapsed;
+        timer.Start();
         UpdateRemaining();
     }
 
-    void t_Tick(object sender, EventArgs e)
+    void OnTimerElapsed(object sender, EventArgs e)
     {        
         UpdateRemaining();
     }
@@ -207,10 +207,10 @@ public class GiftBoxTimer : MonoBehaviour {
 
     public void Stop()
     {
-        if (t != null)
+        if (timer != null)
         {
-            t.Stop();
-            t.Dispose();
+            timer.Stop();
+            timer.Dispose();
         }
     }
 }

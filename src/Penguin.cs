@@ -31,19 +31,19 @@ public class Penguin : MonoBehaviour
     }
     void UpdateHeadItem()
     {
-       foreach(var sprite in sprHeadItem)
+       foreach(var spriteRenderer in sprHeadItem)
         {
             // Matching is done by sprite name; when nothing matches, Find returns null and the
             // slot shows no sprite.
-            sprite.sprite =  sprHeadItems.Find(x => x.name == SavedGames.Instance.profile.headItemID);
+            spriteRenderer.sprite =  sprHeadItems.Find(x => x.name == SavedGames.Instance.profile.headItemID);
         }
     }
 
     void UpdateScarf()
     {
-        foreach (var sprite in sprScarf)
+        foreach (var spriteRenderer in sprScarf)
         {
-            sprite.sprite = sprScarfs.Find(x => x.name == SavedGames.Instance.profile.scarfID);
+            spriteRenderer.sprite = sprScarfs.Find(x => x.name == SavedGames.Instance.profile.scarfID);
         }
     }
 

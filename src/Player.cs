@@ -73,7 +73,7 @@ public class Player : MonoBehaviour
     private void Start()
     {
         DetectControl();
-        IsReady();
+        PrepareToPlay();
     }
     public float GetRadius()
     {
@@ -194,7 +194,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Tạo điều kiện để chơi
     /// </summary>
-    private void IsReady()
+    private void PrepareToPlay()
     {
         
         firstTouch = Vector3.zero;
@@ -211,8 +211,9 @@ public class Player : MonoBehaviour
         {
             m_Camera = Camera.main;     // thì gán  biến m_Camera = camera chính
         }
-        // Input stays blocked until this 3 second intro move to (0, -5) has finished.
-        m_ThisTransform.DOMove(new Vector3(0, -5, 0), 3f).OnComplete(() => { canMove = true; }).SetEase(Ease.InOutBack); ;	// component transform chuyển đến vị trí mới trong 3 giây và cho nó cho phep di chuyển
+        // The tween allows input when this 3 second intro move to (0, -5) ends, but Update sets
+        // canMove from the game speed every frame.
+        m_ThisTransform.DOMove(new Vector3(0, -5, 0), 3f).OnComplete(() => { canMove = true; }).SetEase(Ease.InOutBack);	// component transform chuyển đến vị trí mới trong 3 giây và cho nó cho phep di chuyển
 
     }
 

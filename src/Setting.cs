@@ -60,12 +60,12 @@ public class Setting : MonoBehaviour {
 
         // Both toggles fire on every change, including when they are switched off, so the sound
         // value saved last depends on the order the toggles change in.
-        m_On.onValueChanged.AddListener((bool index) => {
+        m_On.onValueChanged.AddListener((bool isOn) => {
 
             SavedGames.Instance.profile.UpdateSound(1);
         });
 
-        m_Off.onValueChanged.AddListener((bool index) => {
+        m_Off.onValueChanged.AddListener((bool isOn) => {
 
             SavedGames.Instance.profile.UpdateSound(0);
         });

@@ -83,9 +83,9 @@ public class SoundManager : MonoBehaviour {
     }
     public void SoundInGame()
     {
-        StartCoroutine(ChangeBGMUsicToInGame());
+        StartCoroutine(ChangeBGMusicToInGame());
     }
-    public IEnumerator ChangeBGMUsicToInGame()
+    public IEnumerator ChangeBGMusicToInGame()
     {
         bgMusic.DOFade(0, 1).OnComplete(() =>
         {

@@ -30,13 +30,13 @@ public class SplashScreen : MonoBehaviour {
         icon_Black.DOFade(1.0f,duration).SetEase(Ease.Linear);
         icon_Black.transform.DOScale(1.0f,duration).SetEase(Ease.Linear).OnComplete(()=> {
 
-            StartCoroutine(Wait3Seconds());
+            StartCoroutine(FadeInWhiteIcon());
 
         });
     }
 
 
-    IEnumerator Wait3Seconds() {
+    IEnumerator FadeInWhiteIcon() {
 
         yield return new WaitForSeconds(duration);
 

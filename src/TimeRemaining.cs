@@ -14,9 +14,9 @@ public class TimeRemaining : MonoBehaviour
 
     public TimeSpan dateTime;
 
-    private Timer t;
+    private Timer timer;
 
-    private TimeSpan ts;
+    private TimeSpan remaining;
 
     public static TimeRemaining Instance
     {
@@ -60,42 +60,42 @@ public class TimeRemaining : MonoBehaviour
     {
         yield return new WaitUntil(() => SavedGames.instance != null);
 
-        dateTime = GetDateTime();
-        t = new Timer();
+        dateTime = GetStoredTime();
+        timer = new Timer();
         // timeCountDown is in seconds, so 1 gives a 1000 ms tick.
-        t.Interval = timeCountDown * 1000;
-        t.Elapsed += t_Tick;
+        timer.Interval = timeCountDown * 1000;
+        timer.Elapsed += OnTimerElapsed;
         // Computed once here so the label has a value before the first tick.
-        ts = dateTime.Subtract(DateTime.Now.TimeOfDay);
+        remaining = dateTime.Subtract(DateTime.Now.TimeOfDay);
 
-        UpdateTimeRemaining($"{ts.Hours}h : {ts.Minutes}m");
-        t.Start();
+        UpdateTimeRemaining($"{remaining.Hours}h : {remaining.Minutes}m");
+        timer.Start();
 
         StartCoroutine(UpdateInfo());
     }
 
     /// <summary>
-    /// Redraws every 60 seconds (timeCountDown * 60) from ts; minutes are the finest unit shown, so
-    /// a faster refresh would add nothing.
+    /// Redraws every 60 seconds (timeCountDown * 60) from remaining; minutes are the finest unit
+    /// shown, so a faster refresh would add nothing.
     /// </summary>
     private IEnumerator UpdateInfo()
     {
         yield return new WaitForSeconds(timeCountDown * 60);
-        UpdateTimeRemaining($"{ts.Hours}h : {ts.Minutes}m");
+        UpdateTimeRemaining($"{remaining.Hours}h : {remaining.Minutes}m");
         StartCoroutine(UpdateInfo());
     }
 
     /// <summary>
-    /// Runs on a timer thread, so it only recomputes ts and never touches the Text.
+    /// Runs on a timer thread, so it only recomputes remaining and never touches the Text.
     /// </summary>
-    private void t_Tick(object sender, EventArgs e)
+    private void OnTimerElapsed(object sender, EventArgs e)
     {
-        ts = dateTime.Subtract(DateTime.Now.TimeOfDay);
+        remaining = dateTime.Subtract(DateTime.Now.TimeOfDay);
     }
 
-    private TimeSpan GetDateTime()
+    private TimeSpan GetStoredTime()
     {
-        return SavedGames.Instance.profile.timer.ToDateTime();
+        return SavedGames.Instance.profile.timer.ToTimeSpan();
     }
 
     /// <summary>
@@ -103,10 +103,10 @@ public class TimeRemaining : MonoBehaviour
     /// </summary>
     public void Stop()
     {
-        if (t != null)
+        if (timer != null)
         {
-            t.Stop();
-            t.Dispose();
+            timer.Stop();
+            timer.Dispose();
         }
     }
 }

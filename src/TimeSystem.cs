@@ -39,7 +39,7 @@ public class TimeSystem
         // Example: at 22:00 with 4 hours, the fields become the next day's date with an hour of 2.
         ToTimeSystem(DateTime.Now + new TimeSpan(timeRemaining, 0, 0));
     }
-    public TimeSpan ToDateTime()    // chuyển đổi  dữ liệu kiểu datetime
+    public TimeSpan ToTimeSpan()    // chuyển đổi  dữ liệu kiểu datetime
     {
         // The day field is the day of the month, read here as a count of days.
         return new TimeSpan(day,hour,minute,second);
@@ -70,7 +70,7 @@ public class TimeSystem
     public bool CheckTreasure()
     {
         // Today's day of the month is added to TimeOfDay, so both sides count days the same way.
-        if (TimeSpan.FromDays(DateTime.Now.Day) + DateTime.Now.TimeOfDay - ToDateTime() >= TimeSpan.Zero)     //.timeofday: chỉ số giờ,phút,giây
+        if (TimeSpan.FromDays(DateTime.Now.Day) + DateTime.Now.TimeOfDay - ToTimeSpan() >= TimeSpan.Zero)     //.timeofday: chỉ số giờ,phút,giây
         {
           
             // A new wait period starts only when the reward is granted.

@@ -99,7 +99,7 @@ public class TopBar : MonoBehaviour {
         GoldAnimation(gold, value);
     }
 
-    public void UdpdateInformation() {
+    public void UpdateInformation() {
 
         UpdateDiamond();
         UpdateGold();

@@ -135,12 +135,12 @@ public class UIsManager : MonoBehaviour
         m_ScreensList = new List<GameObject>();
         foreach (GameObject screen in m_ScreenDatas)
         {
-            var temp = Instantiate(screen, transform);
+            var screenCopy = Instantiate(screen, transform);
             // Resetting the name drops Unity's "(Clone)" suffix, so lookups by the Screens names
             // still match.
-            temp.name = screen.name;
-            temp.SetActive(false);
-            m_ScreensList.Add(temp);
+            screenCopy.name = screen.name;
+            screenCopy.SetActive(false);
+            m_ScreensList.Add(screenCopy);
         }
 
         //Instante loading
@@ -187,56 +187,56 @@ public class UIsManager : MonoBehaviour
 
     }
 
-	public void PlayAnimationShop(RectTransform A)
+	public void PlayAnimationShop(RectTransform panel)
 	{
-		tweenPlayShop = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
+		tweenPlayShop = panel.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
 	/// <summary>
 	/// Slides the panel to (x, 0) over 0.5 s, then runs the callback, which must not be null.
 	/// </summary>
-	public void StopAnimationShop(RectTransform B, float x, Action callback)
+	public void StopAnimationShop(RectTransform panel, float x, Action callback)
 	{
-		tweenStopShop = B.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
+		tweenStopShop = panel.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
 		{
 			callback();
 		});
 	}
 
-	public void PlayAnimationRank(RectTransform A)
+	public void PlayAnimationRank(RectTransform panel)
 	{
-		tweenPlayRank = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
+		tweenPlayRank = panel.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
-	public void StopAnimationRank(RectTransform B, float x, Action callback)
+	public void StopAnimationRank(RectTransform panel, float x, Action callback)
 	{
-		tweenStopRank = B.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
+		tweenStopRank = panel.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
 		{
 			callback();
 		});
 	}
 
-	public void PlayAnimationQuest(RectTransform A)
+	public void PlayAnimationQuest(RectTransform panel)
 	{
-		tweenPlayQuest = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
+		tweenPlayQuest = panel.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
-	public void StopAnimationQuest(RectTransform B, float x, Action callback)
+	public void StopAnimationQuest(RectTransform panel, float x, Action callback)
 	{
-		tweenStopQuest = B.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
+		tweenStopQuest = panel.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
 		{
 			callback();
 		});
 	}
 
-	public void PlayAnimationBag(RectTransform A)
+	public void PlayAnimationBag(RectTransform panel)
 	{
-		tweenPlayBag = A.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
+		tweenPlayBag = panel.DOAnchorPos(Vector2.zero, 0.5f).SetEase(easeStyle);
 	}
 
-	public void StopAnimationBag(RectTransform B, float x, Action callback)
+	public void StopAnimationBag(RectTransform panel, float x, Action callback)
 	{
-		tweenStopBag = B.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
+		tweenStopBag = panel.DOAnchorPos(new Vector2(x,0), 0.5f).SetEase(easeStyle).OnComplete(()=>
 		{
 			callback();
 		});
@@ -316,11 +316,11 @@ public class UIsManager : MonoBehaviour
 		targetScreen.SendMessage ("CheckAndUpdateLanguage", SendMessageOptions.DontRequireReceiver);
     }
 
-	public void CheckAndUpdateLanguage(ConvertLanguage[] m_Texts)
+	public void CheckAndUpdateLanguage(ConvertLanguage[] texts)
     {
-        if (m_Texts == null) return;
+        if (texts == null) return;
 
-        foreach (var item in m_Texts)
+        foreach (var item in texts)
         {
             item.UpdateLanguage();
         }
@@ -330,7 +330,7 @@ public class UIsManager : MonoBehaviour
     {
         m_Loading.SetActive(true);
         // The overlay stays up a fixed 3 s, whatever the actual loading progress.
-        yield return new WaitForSeconds(3f);//Start to load scene
+        yield return new WaitForSeconds(3f);
         m_Loading.SetActive(false);
     }
 

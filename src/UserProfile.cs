@@ -25,7 +25,7 @@ public class UserProfile
     public List<string> itemsInBag;
     public TimeSystem timer;
     public List<MissionData> missions;
-    #region Seial
+    #region Serial
     /// <summary>
     /// Leaves every field at its default and saves nothing; only the other constructor sets
     /// starting values.
@@ -106,7 +106,7 @@ public class UserProfile
 
     void TopBarUpdateInformation ()
     {
-        TopBar.Instance.UdpdateInformation();
+        TopBar.Instance.UpdateInformation();
     }
 
 

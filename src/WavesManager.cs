@@ -83,21 +83,21 @@ public class WavesManager : MonoBehaviour
         return m_CurrentData == null ? m_DefaultSpeed : m_CurrentData.m_Speed;
     }
     //Make obstacle coming
-    public IEnumerator Spawn (Player m_PLayer)
+    public IEnumerator Spawn (Player player)
     {
         // The spawn delay is read once. Ordinary obstacles wait spawnDelay + 1.5 s, so a delay of
         // 1 gives 2.5 s; super black holes wait 2.5 to 4 s extra.
         float spawnDelay = Game.Instance.GetSpawnTime (null);
-        ObstaclesManager m_ObstaclesManager = ObstaclesManager.Instance;
+        ObstaclesManager obstaclesManager = ObstaclesManager.Instance;
 		yield return new WaitForSeconds (1f);
-        Obstacle[] arrays = m_CurrentData.m_List.ToArray();
+        Obstacle[] obstacles = m_CurrentData.m_List.ToArray();
 
         // The counter resets to 0 at each wave change, so this one loop runs through every wave.
         while (m_TotalObstaclesThisWave < m_CurrentData.m_Total)
         {
             if(Game.Instance.GetSpeed() != 0f)
             {
-                Obstacle newObj = Instantiate(arrays[Random.Range(0, arrays.Length)]);
+                Obstacle newObj = Instantiate(obstacles[Random.Range(0, obstacles.Length)]);
 
                 Vector3 targetPosition;
 
@@ -105,7 +105,7 @@ public class WavesManager : MonoBehaviour
                 {
 
                     Debug.Log("This is black hole");
-                    targetPosition = SetPosBlackHoleSuper(m_PLayer);
+                    targetPosition = SetPosBlackHoleSuper(player);
                 }
                 else
                 {
@@ -115,7 +115,7 @@ public class WavesManager : MonoBehaviour
 
                 newObj.UpdatePos(targetPosition);
 
-                m_ObstaclesManager.Add(newObj);
+                obstaclesManager.Add(newObj);
 
                 if (newObj.m_Type == ObstacleName.BlackHole && newObj.m_Level == Level.Super)
                 {
@@ -141,7 +141,7 @@ public class WavesManager : MonoBehaviour
                         //Przygotowanie do kolejnej fali menu
                         m_Wave++;
                         m_CurrentData = m_Datalist[(int)m_Wave - 1];
-                        arrays = m_CurrentData.m_List.ToArray();
+                        obstacles = m_CurrentData.m_List.ToArray();
                         m_TotalObstaclesThisWave = 0; //clear m_TotalObstaclesThisWave
                         GoldBonusWave();  //gold per wave clear
 
