@@ -101,7 +101,7 @@ public static class SceneBuilder
             x.txtGoColors = new[] { Color.white, Color.red };
             x.txtGoOutLineColors = new[] { Color.red, Color.white };
         });
-        Texts(go.GetComponent<MainMenu>().txtGo.gameObject, "Đi", "Go");
+        Translated(go.GetComponent<MainMenu>().txtGo.gameObject, "Đi", "Go");
         Add<ChestTimer>(Obj("Chest", go.transform), x =>
         {
             // One hour between two chests.
@@ -125,7 +125,7 @@ public static class SceneBuilder
             x.shopItemList = list.GetComponent<ShopItemList>();
             Slide(x.rectTran = (RectTransform)go.transform, out x.direction);
         });
-        Texts(Obj("Title", go.transform), "Cửa hàng", "Shop");
+        Translated(Obj("Title", go.transform), "Cửa hàng", "Shop");
         ShopItem(content, "surf_gold_6", ItemType.Items, ItemType.Gold, "500", "1");
         ShopItem(content, "surf_gold_7", ItemType.Items, ItemType.Diamond, "50", "1");
         ShopItem(content, "hat_1", ItemType.Accessories, ItemType.Gold, "200", "1");
@@ -241,7 +241,7 @@ public static class SceneBuilder
         {
             Dialogue<DialogWarningBuy>(DialogueString.warningBuyDlg, (d, panel) => d.child = panel),
             Dialogue<DialogBuy>(DialogueString.buyDlg, (d, panel) => d.child = panel),
-            Dialogue<DialogQuitApp>(DialogueString.quitDlg, (d, panel) => Texts(Obj("Title", panel), "Thoát trò chơi?", "Quit the game?")),
+            Dialogue<DialogQuitApp>(DialogueString.quitDlg, (d, panel) => Translated(Obj("Title", panel), "Thoát trò chơi?", "Quit the game?")),
             Dialogue<DialogGameOver>(DialogueString.gameOverDlg, (d, panel) => d.child = panel),
             Dialogue<DialogItemDetail>(DialogueString.itemDetailDlg, (d, panel) => d.child = panel),
             Dialogue<Setting>(DialogueString.settingDlg, (d, panel) =>
@@ -255,7 +255,7 @@ public static class SceneBuilder
                 d.m_On.group = group;
                 d.m_Off.group = group;
                 d.m_On.isOn = true;
-                Texts(Obj("Title", panel), "Cài đặt", "Settings");
+                Translated(Obj("Title", panel), "Cài đặt", "Settings");
             }),
             Dialogue<Treasure>(DialogueString.treasureDlg, (d, panel) =>
             {
@@ -485,7 +485,7 @@ public static class SceneBuilder
         rect.anchoredPosition = new Vector2(direction, 0);
     }
 
-    static void Texts(GameObject go, string vietnamese, string english)
+    static void Translated(GameObject go, string vietnamese, string english)
     {
         var text = go.GetComponent<Text>() ?? go.AddComponent<Text>();
         var convert = go.AddComponent<ConvertLanguage>();

@@ -51,7 +51,7 @@ public class Bag_ItemsList : MonoBehaviour
                     GameObject itemBag = Instantiate(itemInBagPre, m_contents);
                     itemBag.name = id;
                     // Uses SendMessage with DontRequireReceiver, so a prefab without these methods
-                    // is left unset instead of throwing.
+                    // is left unset instead of logging an error.
                     itemBag.SendMessage("SetIcon", icon, SendMessageOptions.DontRequireReceiver);
                     if (imgSurf != null)
                     {

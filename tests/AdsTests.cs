@@ -5,7 +5,7 @@ using Xunit;
 
 public class AdsTests : RunWorld
 {
-    [Fact] // Job 4: Continue plays the video; the player comes back shielded and the run goes on, one spawner each.
+    [Fact] // Continue plays the video; the player comes back shielded and the run goes on, one spawner each.
     public void ContinueByVideoRevivesWithOneSpawnerEach()
     {
         Launch();
@@ -26,7 +26,7 @@ public class AdsTests : RunWorld
         Assert.InRange(GamePlay.Instance.food - food, 2, 4);
     }
 
-    [Fact] // Job 5: Double plays the video once, doubles the total, and Continue credits it.
+    [Fact] // Double plays the video once, doubles the total, and Continue credits it.
     public void DoubleGoldCreditsTwiceTheTotal()
     {
         Launch();
@@ -44,7 +44,7 @@ public class AdsTests : RunWorld
         Assert.Equal(1000 + 2 * total, Saved.user_Gold);
     }
 
-    [Fact] // Job 14: the third game played shows an interstitial, not the first two.
+    [Fact] // The third game played shows an interstitial, not the first two.
     public void TheThirdGameShowsAnInterstitial()
     {
         Launch();

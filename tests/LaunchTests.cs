@@ -9,9 +9,9 @@ public class LaunchTests : World
         System.Environment.SetEnvironmentVariable("PLAY_GAMES_SIGN_IN", "off");
     }
 
-    static string TopBar(string text) => Controls.Find<Text>("TopBar/" + text).text;
+    static string TopBarText(string name) => Controls.Find<Text>("TopBar/" + name).text;
 
-    [Fact] // Job 1: splash first, then the menu with the top bar and version; the default profile is saved.
+    [Fact] // Splash first, then the menu with the top bar and version; the default profile is saved.
     public void FirstLaunchShowsTheMenuAndSavesTheDefaultProfile()
     {
         SceneBuilder.Launch(Data);
@@ -22,13 +22,13 @@ public class LaunchTests : World
         Assert.Equal(Screens.splash, Screen);
         Assert.True(EngineHost.RunUntil(() => Screen == Screens.main, 5));
         EngineHost.Run(1.5f);
-        Assert.Equal(("1000", "100"), (TopBar("m_TxtGold"), TopBar("m_TxtDiamond")));
+        Assert.Equal(("1000", "100"), (TopBarText("m_TxtGold"), TopBarText("m_TxtDiamond")));
         Assert.Equal("Version: " + Application.version, Controls.Find<Text>("txtInfo").text);
         var saved = Saved;
         Assert.Equal(("Penguin", 1000, 100, "surf_default"), (saved.user_Name, saved.user_Gold, saved.user_Diamond, saved.surfID));
     }
 
-    [Fact] // Job 1: a second launch on the same data loads the saved profile, not a new default one.
+    [Fact] // A second launch on the same data loads the saved profile, not a new default one.
     public void SecondLaunchLoadsTheSavedProfile()
     {
         Launch();
@@ -38,7 +38,7 @@ public class LaunchTests : World
         Assert.Equal(500, Saved.user_Gold);
         EngineHost.Quit();
         Launch();
-        Assert.Equal(("500", "100"), (TopBar("m_TxtGold"), TopBar("m_TxtDiamond")));
+        Assert.Equal(("500", "100"), (TopBarText("m_TxtGold"), TopBarText("m_TxtDiamond")));
         Assert.Contains("surf_gold_6", Profile.itemsInBag);
         Assert.Equal(500, Saved.user_Gold);
     }

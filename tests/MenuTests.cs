@@ -22,7 +22,7 @@ public class MenuTests : World
         Assert.Equal(expected.Select(v => v.ToString()), new[] { Text("TopBar/m_TxtGold"), Text("TopBar/m_TxtDiamond") });
     }
 
-    /// Job 7: the bag lists owned items (again after a purchase, once each), equips board, hat and scarf, switches gender, removes accessories.
+    /// The bag lists owned items (again after a purchase, once each), equips board, hat and scarf, switches gender, removes accessories.
     [Fact]
     public void BagEquipsItemsSwitchesGenderAndRemovesAccessories()
     {
@@ -58,7 +58,7 @@ public class MenuTests : World
         Assert.Equal("surf_gold_6", Saved.surfID);
     }
 
-    /// Job 12: Vietnam and sound off are saved and applied, back re-enables the menu, a later launch keeps them; sound on again.
+    /// Vietnam and sound off are saved and applied, back re-enables the menu, a later launch keeps them; sound on again.
     [Fact]
     public void SettingsLanguageAndSoundAreSavedAndApplied()
     {
@@ -89,7 +89,7 @@ public class MenuTests : World
         Assert.Equal(1f, AudioListener.volume);
     }
 
-    /// Job 10: open a ready chest, credit three rewards, locked price by the time left, too few diamonds, open now.
+    /// Open a ready chest, credit three rewards, locked price by the time left, too few diamonds, open now.
     [Fact]
     public void TreasureChestRewardsLockAndOpenNow()
     {
@@ -139,7 +139,7 @@ public class MenuTests : World
     // Counted on the wall clock: where no millisecond has passed since the lock, all five minutes are left.
     const string FiveMinutesOrLess = @"^(5m 00s|[0-4]m [0-5]\ds)$";
 
-    /// Job 11: the ready gift box plays an ad, one picked chest's reward is credited, then the box stays locked with a countdown.
+    /// The ready gift box plays an ad, one picked chest's reward is credited, then the box stays locked with a countdown.
     [Fact]
     public void GiftBoxAdLuckyChestAndLock()
     {
@@ -167,7 +167,7 @@ public class MenuTests : World
         Assert.False(GiftBoxTimer.Instance.btnGiftBox.IsInteractable());
     }
 
-    /// Job 13: Escape on menu screens opens the quit dialogue; Cancel closes it; OK quits.
+    /// Escape on menu screens opens the quit dialogue; Cancel closes it; OK quits.
     [Fact]
     public void EscapeOpensQuitDialogueCancelAndOk()
     {

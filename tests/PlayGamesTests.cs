@@ -41,7 +41,7 @@ public class PlayGamesTests : World
                 Encoding.UTF8.GetBytes(profile.SaveToString()), (s, g) => { }));
     }
 
-    [Fact] // Job 8: a milestone reached makes its row ready; claiming credits the reward once, shows it received and counts it
+    [Fact] // A milestone reached makes its row ready; claiming credits the reward once, shows it received and counts it
     public void QuestClaimsRewardOnce()
     {
         Launch();
@@ -63,7 +63,7 @@ public class PlayGamesTests : World
         Assert.Equal(1100, Saved.user_Gold);
     }
 
-    [Fact] // Job 9: the reported best score shows in row 1 with the player's name; the other rows stay empty
+    [Fact] // The reported best score shows in row 1 with the player's name; the other rows stay empty
     public void RankingShowsBestScore()
     {
         Launch();
@@ -75,7 +75,7 @@ public class PlayGamesTests : World
         Assert.Equal(("", "0"), (rows[1].txtName.text, rows[1].txtScore.text));
     }
 
-    [Fact] // Job 12: Settings' sign-out button signs out of Play Games and is off from then on
+    [Fact] // Settings' sign-out button signs out of Play Games and is off from then on
     public void SettingsSignsOut()
     {
         Launch();
@@ -90,7 +90,7 @@ public class PlayGamesTests : World
         Assert.NotNull(Controls.Tap("DialogueSetting/btnConnectGS"));
     }
 
-    [Fact] // Job 14: signed in, an empty first save falls back to the local profile; later the saved game's profile loads and is committed on quit
+    [Fact] // Signed in, an empty first save falls back to the local profile; later the saved game's profile loads and is committed on quit
     public void ProfileFromSavedGame()
     {
         Launch();
@@ -109,7 +109,7 @@ public class PlayGamesTests : World
         Assert.Equal((4321, 105), (Cloud().user_Gold, Cloud().user_Diamond));
     }
 
-    [Fact] // Job 14: signed out, the local profile is used and nothing is saved to the cloud
+    [Fact] // Signed out, the local profile is used and nothing is saved to the cloud
     public void SignedOutUsesLocalProfile()
     {
         Launch();
@@ -125,7 +125,7 @@ public class PlayGamesTests : World
         Assert.Equal(1015, Saved.user_Gold);
     }
 
-    [Fact] // Job 14: each achievement is reported when its milestone is passed, not before; an interstitial every third game
+    [Fact] // Each achievement is reported when its milestone is passed, not before; an interstitial every third game
     public void AchievementsAtMilestones()
     {
         Launch();

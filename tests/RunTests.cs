@@ -41,7 +41,7 @@ public abstract class RunWorld : World
 
 public class RunTests : RunWorld
 {
-    [Fact] // Job 2: Go, steer, fish, wave gold, death, countdown, game-over tally, credit, back to the menu; no pause once dead.
+    [Fact] // Go, steer, fish, wave gold, death, countdown, game-over tally, credit, back to the menu; no pause once dead.
     public void ARunFromGoEndsWithItsTotalCredited()
     {
         Launch();
@@ -71,7 +71,7 @@ public class RunTests : RunWorld
         Assert.Equal((1000 + total, 1, points), (saved.user_Gold, saved.gamePlayed, saved.highestPoint));
     }
 
-    [Fact] // Job 3: the pause button and Escape stop the run; Cancel resumes it; OK returns to the menu.
+    [Fact] // The pause button and Escape stop the run; Cancel resumes it; OK returns to the menu.
     public void PauseStopsTheRunUntilResumedOrLeft()
     {
         Launch();

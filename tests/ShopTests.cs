@@ -14,7 +14,7 @@ public class ShopTests : World
         Tap("btnShop");
     }
 
-    [Fact] // Job 6: a gold purchase through the confirm dialogue takes the price, bags the item and shows it bought
+    [Fact] // A gold purchase through the confirm dialogue takes the price, bags the item and shows it bought
     public void BuyWithGold()
     {
         OpenShop();
@@ -75,7 +75,7 @@ public class ShopTests : World
         Assert.True(Bought("pack_1"));
     }
 
-    [Fact] // Job 6: real money goes to the store: refused credits nothing; paid credits diamonds, the full pack and the in-app achievement
+    [Fact] // Real money goes to the store: refused credits nothing; paid credits diamonds, the full pack and the in-app achievement
     public void RealMoneyThroughStore()
     {
         OpenShop();

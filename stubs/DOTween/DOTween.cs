@@ -41,7 +41,7 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Kills every tween without completing it; returns how many were alive.
+        /// Kills every tween, completing each first when complete is set; returns how many were alive.
         /// </summary>
         public static int KillAll(bool complete = false)
         {

@@ -26,7 +26,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public class SavedGameMetadataUpdate
     {
-        public string Description { get; private set; }
+        public string UpdatedDescription { get; private set; }
 
         public class Builder
         {
@@ -40,7 +40,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
             public SavedGameMetadataUpdate Build()
             {
-                return new SavedGameMetadataUpdate { Description = description };
+                return new SavedGameMetadataUpdate { UpdatedDescription = description };
             }
         }
     }
@@ -140,9 +140,9 @@ namespace GooglePlayGames
             }
             PlayGamesData data = PlayGamesData.Load();
             PlayGamesData.SavedGameEntry entry = new PlayGamesData.SavedGameEntry { description = metadata.Description };
-            if (updateForMetadata != null && updateForMetadata.Description != null)
+            if (updateForMetadata != null && updateForMetadata.UpdatedDescription != null)
             {
-                entry.description = updateForMetadata.Description;
+                entry.description = updateForMetadata.UpdatedDescription;
             }
             entry.data = (byte[])updatedBinaryData.Clone();
             data.savedGames[metadata.Filename] = entry;

@@ -30,7 +30,7 @@ namespace UnityEngine
             }
         }
 
-        // Local box (centre, size) this collider covers before scaling; circles override Radius.
+        // Local box (centre, size) this collider covers before scaling; circles override LocalRadius.
         internal virtual Vector2 LocalCenter => Vector2.zero;
         internal virtual Vector2 LocalSize => Vector2.one;
         internal virtual float LocalRadius => -1;
