@@ -6,7 +6,7 @@ public class LaunchTests : World
 {
     public LaunchTests()
     {
-        System.Environment.SetEnvironmentVariable("PLAY_GAMES_SIGN_IN", "off");
+        System.Environment.SetEnvironmentVariable(GooglePlayGames.PlayGamesLocalUser.SignInSetting, "off");
     }
 
     static string TopBarText(string name) => Controls.Find<Text>("TopBar/" + name).text;

@@ -73,7 +73,7 @@ public class MenuTests : World
         Assert.Equal(0, Saved.sound);
         Assert.Equal(0f, AudioListener.volume);
         Tap("DialogueSetting/backBtton");
-        Assert.False(Dialogue("DialogueSetting"));
+        Assert.False(Dialogue(DialogueString.settingDlg));
         Assert.True(Controls.Find<Button>("btnShop").IsInteractable());
         Assert.All(Controls.Active<ConvertLanguage>(), c => Assert.Equal(c.languages.vietnamese, c.contents.text));
         Assert.Equal("Đi", Text("txtGo"));
@@ -97,7 +97,7 @@ public class MenuTests : World
         var chest = ChestTimer.Instance;
         Assert.Equal("", chest.m_ChestTimer.text);
         Tap("chestButton", 3f);
-        Assert.True(Dialogue("DialogueTreasure"));
+        Assert.True(Dialogue(DialogueString.treasureDlg));
         // The wall clock may not have moved a millisecond since the open: the whole hour is left then.
         Assert.Matches("^(1h 00m|0h 59m) ", chest.m_ChestTimer.text);
         var rewards = Treasure.Instance.m_rewardList.Select(r => r.GetComponent<ItemTreasure>()).ToList();
@@ -110,12 +110,12 @@ public class MenuTests : World
         int diamonds = Profile.user_Diamond;
         Profile.user_Diamond = 5;
         Tap("chestButton");
-        Assert.True(Dialogue("DialogueWarningTreasure"));
+        Assert.True(Dialogue(DialogueString.warningTreasureDlg));
         int price = int.Parse(Text("DialogueWarningTreasure/m_TxtDiamond"));
         Assert.Equal((int)(chest.secondsWait * 20 / 3600), price);
         Assert.InRange(price, 19, 20);
         Tap("btnOpenNow");
-        Assert.True(Dialogue("DialogueWarningBuy"));
+        Assert.True(Dialogue(DialogueString.warningBuyDlg));
         Assert.Equal(5, Profile.user_Diamond);
         Assert.Equal(diamonds, Saved.user_Diamond);
         Assert.False(chest.IsChestReady());
@@ -130,10 +130,10 @@ public class MenuTests : World
         Assert.InRange(price, 9, 10);
         Tap("btnOpenNow");
         Assert.Equal(diamonds - price, Saved.user_Diamond);
-        Assert.False(Dialogue("DialogueWarningBuy"));
+        Assert.False(Dialogue(DialogueString.warningBuyDlg));
         Assert.Equal("", ChestTimer.Instance.m_ChestTimer.text);
         Tap("chestButton");
-        Assert.True(Dialogue("DialogueTreasure"));
+        Assert.True(Dialogue(DialogueString.treasureDlg));
     }
 
     // Counted on the wall clock: where no millisecond has passed since the lock, all five minutes are left.
@@ -148,17 +148,17 @@ public class MenuTests : World
         Assert.True(box.btnGiftBox.IsInteractable());
         Tap("btnGiftBox");
         Assert.Equal(1, RewardBasedVideoAd.ShownCount);
-        Assert.True(Dialogue("DialogueLuckyChest"));
+        Assert.True(Dialogue(DialogueString.luckyChestGame));
         Assert.Matches(FiveMinutesOrLess, box.m_GiftTimer.text);
         Tap("chest_1");
-        var rewards = Controls.Find<DialogLuckyChest>("DialogueLuckyChest").GetComponentsInChildren<ItemTreasure>();
+        var rewards = Controls.Find<DialogLuckyChest>(DialogueString.luckyChestGame).GetComponentsInChildren<ItemTreasure>();
         Assert.Single(rewards);
         Assert.False(Controls.Find<Button>("chest_2").IsInteractable());
         var expected = Credit(rewards);
         Tap("DialogueLuckyChest/backBtton", 0.1f);
         Controls.Tap("DialogueLuckyChest/backBtton");
         AssertCredited(expected);
-        Assert.False(Dialogue("DialogueLuckyChest"));
+        Assert.False(Dialogue(DialogueString.luckyChestGame));
         Assert.True(Controls.Find<Button>("btnShop").IsInteractable());
         Assert.False(box.btnGiftBox.IsInteractable());
         Assert.Matches(FiveMinutesOrLess, box.m_GiftTimer.text);
@@ -174,16 +174,16 @@ public class MenuTests : World
         Launch();
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Run(1.5f);
-        Assert.True(Dialogue("DialogueQuit"));
+        Assert.True(Dialogue(DialogueString.quitDlg));
         Tap("DialogueQuit/btnCancel");
-        Assert.False(Dialogue("DialogueQuit"));
+        Assert.False(Dialogue(DialogueString.quitDlg));
         Assert.False(EngineHost.QuitRequested);
 
         Tap("btnBag");
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Run(1.5f);
         Assert.Equal(Screens.bag, Screen);
-        Assert.True(Dialogue("DialogueQuit"));
+        Assert.True(Dialogue(DialogueString.quitDlg));
         Tap("DialogueQuit/btnOk");
         Assert.True(EngineHost.QuitRequested);
     }

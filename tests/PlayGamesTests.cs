@@ -80,12 +80,12 @@ public class PlayGamesTests : World
     {
         Launch();
         Tap("btnSettings");
-        Assert.True(Dialogue("DialogueSetting"));
+        Assert.True(Dialogue(DialogueString.settingDlg));
         Tap("DialogueSetting/btnConnectGS");
         Assert.False(Social.localUser.authenticated);
         Assert.NotNull(Controls.Tap("DialogueSetting/btnConnectGS"));
         Tap("DialogueSetting/backBtton");
-        Assert.False(Dialogue("DialogueSetting"));
+        Assert.False(Dialogue(DialogueString.settingDlg));
         Tap("btnSettings");
         Assert.NotNull(Controls.Tap("DialogueSetting/btnConnectGS"));
     }
@@ -114,7 +114,7 @@ public class PlayGamesTests : World
     {
         Launch();
         Profile.GetReward(ItemType.Gold, 5);
-        System.Environment.SetEnvironmentVariable("PLAY_GAMES_SIGN_IN", "off");
+        System.Environment.SetEnvironmentVariable(PlayGamesLocalUser.SignInSetting, "off");
         Launch();
         Assert.False(Social.localUser.authenticated);
         Assert.Equal(1005, Profile.user_Gold);

@@ -19,9 +19,9 @@ public class ShopTests : World
     {
         OpenShop();
         Tap("surf_gold_6/btnBuy");
-        Assert.True(Dialogue("DialogueBuy"));
+        Assert.True(Dialogue(DialogueString.buyDlg));
         Tap("DialogueBuy/btnYes");
-        Assert.False(Dialogue("DialogueBuy"));
+        Assert.False(Dialogue(DialogueString.buyDlg));
         Assert.Equal(500, Saved.user_Gold);
         Assert.Equal("500", Text("m_TxtGold"));
         Assert.Contains("surf_gold_6", Saved.itemsInBag);
@@ -36,10 +36,10 @@ public class ShopTests : World
         foreach (var (id, quantity) in new[] { ("pack_1", "5"), ("surf_gold_6", "1"), ("full_pack", "23"), ("hat_1", "1") })
         {
             Tap(id + "/btnItem");
-            Assert.True(Dialogue("DialogueItemDetail"));
+            Assert.True(Dialogue(DialogueString.itemDetailDlg));
             Assert.Equal((id, quantity), (Text("DialogueItemDetail/txtName"), Text("DialogueItemDetail/txtQuantity")));
             Tap("DialogueItemDetail/btnCancel");
-            Assert.False(Dialogue("DialogueItemDetail"));
+            Assert.False(Dialogue(DialogueString.itemDetailDlg));
         }
         Assert.Equal(1000, Saved.user_Gold);
     }
@@ -53,14 +53,14 @@ public class ShopTests : World
         Assert.Equal(50, Saved.user_Diamond);
         Tap("pack_2/btnBuy");
         Tap("DialogueBuy/btnYes");
-        Assert.True(Dialogue("DialogueWarningBuy"));
+        Assert.True(Dialogue(DialogueString.warningBuyDlg));
         Assert.Equal((50, 1000), (Saved.user_Diamond, Saved.user_Gold));
         Assert.Equal("50", Text("m_TxtDiamond"));
         Assert.Equal(0, Saved.CountItemInBag("diamond", 1, 5));
         Assert.DoesNotContain("pack_2", Saved.itemsInBag);
         Assert.False(Bought("pack_2"));
         Tap("DialogueWarningBuy/btnWarningBuy");
-        Assert.False(Dialogue("DialogueWarningBuy"));
+        Assert.False(Dialogue(DialogueString.warningBuyDlg));
     }
 
     [Fact] // Pack 1 takes its price and adds five surfboards; the pack then shows bought

@@ -14,7 +14,7 @@ public abstract class World : IDisposable
 
     protected World()
     {
-        System.Environment.SetEnvironmentVariable("PLAY_GAMES_SIGN_IN", null);
+        System.Environment.SetEnvironmentVariable(GooglePlayGames.PlayGamesLocalUser.SignInSetting, null);
     }
 
     protected void Launch()
