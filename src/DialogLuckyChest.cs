@@ -134,8 +134,8 @@ public class DialogLuckyChest : MonoBehaviour {
     }
 	
 	public void ReceiveTreasure(GameObject objReward, ItemTreasure itemReward) {
-		// The quantity text must be a plain integer, which is credited as the reward's receive type only
-		// after the scale-down finishes.
+		// The quantity text must be a plain integer, which is credited as the reward's receive
+		// type only after the scale-down finishes.
 		var amount		= Int32.Parse(itemReward.m_txtQuantity.text);
 		SavedGames.Instance.profile.ProcessBuy(ItemType.Gold, itemReward.receiveType, 0, amount, string.Empty);
 	}

@@ -1,5 +1,6 @@
 /// <summary>
-/// Treasure credits each reward as its receive type through the profile's ProcessBuy, paid as Gold at price 0.
+/// Treasure credits each reward as its receive type through the profile's ProcessBuy, paid as
+/// Gold at price 0.
 /// </summary>
 public enum ItemType
 {

@@ -34,7 +34,7 @@ public class OffsetMovement : MonoBehaviour
     private void OffsetMove()
     {
         myDelegate();
-        offsetTween = mat.DOOffset(new Vector2(0.0f, 1f), GetSpeed()).SetEase(Ease.Linear).OnComplete(delegate ()
+        offsetTween = mat.DOOffset(Vector2.up, GetSpeed()).SetEase(Ease.Linear).OnComplete(delegate ()
         {
             mat.mainTextureOffset = Vector2.zero;
             OffsetMove();

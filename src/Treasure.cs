@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Popup that flies chest rewards into slots and later sends them to the bag button, crediting
-/// gold.
+/// each as its receive type.
 /// </summary>
 public class Treasure : MonoBehaviour
 {

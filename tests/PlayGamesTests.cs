@@ -29,14 +29,14 @@ public class PlayGamesTests : World
     UserProfile Cloud()
     {
         using var file = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "playgames.json")));
-        var data = file.RootElement.GetProperty("savedGames").GetProperty("profile").GetProperty("data").GetBytesFromBase64();
+        var data = file.RootElement.GetProperty("savedGames").GetProperty(JsonID.profileID).GetProperty("data").GetBytesFromBase64();
         return UserProfile.CreateFromJson(Encoding.UTF8.GetString(data));
     }
 
     static void Commit(UserProfile profile)
     {
         var client = PlayGamesPlatform.Instance.SavedGame;
-        client.OpenWithAutomaticConflictResolution("profile", DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime,
+        client.OpenWithAutomaticConflictResolution(JsonID.profileID, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime,
             (status, game) => client.CommitUpdate(game, new SavedGameMetadataUpdate.Builder().Build(),
                 Encoding.UTF8.GetBytes(profile.SaveToString()), (s, g) => { }));
     }
